@@ -1,0 +1,8 @@
+using System;
+using UnityEngine;
+
+//----------
+//ReadOnly Attribute Definition
+public class ReadOnlyAttribute : PropertyAttribute
+{
+}
