@@ -1,0 +1,28 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Registers the scenes by name, in the order of the test menu's buttons.
+/// </summary>
+public static class Scenes
+{
+    public static void Register()
+    {
+        Host.RegisterScene("Testing", MenuScenes.Testing);
+        Host.RegisterScene("Interface_Capitol", MenuScenes.Chapters);
+        // game1 .. game13: FruitRoomGame, AtFishingGame, VehicleTypeGame, IntruderGame, TheCraftGame,
+        // MakingCakeGame, VegetableGameMain, BodyPartsGame, AnimalRecognizesBySound,
+        // ChooseTheRightRoomGame, CrosswalkAnimalsGame, KidsCleanUpGame, CatchTheStuffedAnimal.
+        // Each scene registers here when it is built: Game("gameN", XScene.Build);
+    }
+
+    /// <summary>A game scene also holds the close button that leads back to the test menu.</summary>
+    static void Game(string name, Action build)
+    {
+        Host.RegisterScene(name, () =>
+        {
+            Make.Sprite("close", null, 8.5f, 4.5f).AddComponent<TestGameCloseButton>();
+            build();
+        });
+    }
+}
