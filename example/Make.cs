@@ -39,6 +39,15 @@ public static class Make
         return seq;
     }
 
+    /// <summary>An ObjectSequence of looks only: blank sprites without colliders, named in order.</summary>
+    public static ObjectSequence Looks(string name, Transform parent, float x, float y, params string[] children)
+    {
+        var seq = Obj<ObjectSequence>(name, parent, x, y);
+        foreach (var child in children)
+            Obj<SpriteRenderer>(child, seq.transform);
+        return seq;
+    }
+
     /// <summary>An asset root: it and what is built under it get no messages and stay out of the scene.</summary>
     public static GameObject Prefab(string name)
     {

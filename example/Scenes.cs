@@ -14,6 +14,9 @@ public static class Scenes
         // MakingCakeGame, VegetableGameMain, BodyPartsGame, AnimalRecognizesBySound,
         // ChooseTheRightRoomGame, CrosswalkAnimalsGame, KidsCleanUpGame, CatchTheStuffedAnimal.
         // Each scene registers here when it is built: Game("gameN", XScene.Build);
+        Game("game10", ChooseRoomScene.Build);
+        Game("game12", KidsCleanUpScene.Build);
+        Game("game13", CatchStuffedScene.Build);
     }
 
     /// <summary>A game scene also holds the close button that leads back to the test menu.</summary>
