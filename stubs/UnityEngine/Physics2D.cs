@@ -1,0 +1,143 @@
+// Stand-in for UnityEngine's 2D colliders and Physics2D (the Unity engine is not available here): no bodies move;
+// colliders are axis-aligned boxes and circles placed by their transform (offset and size scaled by lossyScale,
+// rotation ignored), hit-tested by OverlapPoint, and each frame two live colliders on different objects that start
+// or stop overlapping send OnTriggerEnter2D / OnTriggerExit2D to the scripts of both objects.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public struct Bounds
+    {
+        public Vector3 center, size;
+        public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
+        public Vector3 extents => size * 0.5f;
+        public Vector3 min => center - extents;
+        public Vector3 max => center + extents;
+
+        public bool Contains(Vector3 point) =>
+            Math.Abs(point.x - center.x) <= size.x / 2 && Math.Abs(point.y - center.y) <= size.y / 2 && Math.Abs(point.z - center.z) <= size.z / 2;
+    }
+
+    public abstract class Collider2D : Behaviour
+    {
+        public bool isTrigger { get; set; }
+        public Vector2 offset { get; set; }
+        public Bounds bounds => new Bounds(Center, new Vector3(Half.x * 2, Half.y * 2, 0));
+
+        internal Vector3 Center
+        {
+            get
+            {
+                Vector3 p = transform.position, s = transform.lossyScale;
+                return new Vector3(p.x + offset.x * s.x, p.y + offset.y * s.y, p.z);
+            }
+        }
+
+        // Half the width and height; a circle's radius in both.
+        internal abstract Vector2 Half { get; }
+
+        // The distance from p to the shape (0 inside).
+        internal float Gap(Vector2 p)
+        {
+            Vector3 c = Center;
+            Vector2 h = Half;
+            float dx = Math.Abs(p.x - c.x), dy = Math.Abs(p.y - c.y);
+            if (this is CircleCollider2D) return Math.Max(MathF.Sqrt(dx * dx + dy * dy) - h.x, 0);
+            dx = Math.Max(dx - h.x, 0);
+            dy = Math.Max(dy - h.y, 0);
+            return MathF.Sqrt(dx * dx + dy * dy);
+        }
+
+        internal bool Overlaps(Collider2D o)
+        {
+            if (o is CircleCollider2D) return Gap(o.Center) < o.Half.x;
+            if (this is CircleCollider2D) return o.Gap(Center) < Half.x;
+            Vector3 a = Center, b = o.Center;
+            return Math.Abs(a.x - b.x) < Half.x + o.Half.x && Math.Abs(a.y - b.y) < Half.y + o.Half.y;
+        }
+
+        // A collider that is disabled, deactivated or destroyed ends its contacts.
+        internal override void Live(bool on)
+        {
+            if (!on) Physics2D.Forget(this);
+        }
+    }
+
+    public sealed class BoxCollider2D : Collider2D
+    {
+        public Vector2 size { get; set; } = Vector2.one;
+
+        internal override Vector2 Half
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                return new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2);
+            }
+        }
+    }
+
+    public sealed class CircleCollider2D : Collider2D
+    {
+        public float radius { get; set; } = 0.5f;
+
+        internal override Vector2 Half
+        {
+            get
+            {
+                Vector3 s = transform.lossyScale;
+                float r = radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
+                return new Vector2(r, r);
+            }
+        }
+    }
+
+    public static class Physics2D
+    {
+        static readonly List<(Collider2D a, Collider2D b)> Touching = new List<(Collider2D, Collider2D)>();
+
+        // The live collider containing the point that comes last in hierarchy order (drawn on top).
+        public static Collider2D OverlapPoint(Vector2 point) => Engine.Live<Collider2D>().LastOrDefault(c => c.Gap(point) <= 0);
+
+        internal static void Simulate()
+        {
+            List<Collider2D> live = Engine.Live<Collider2D>();
+            for (int i = 0; i < live.Count; i++)
+                for (int j = i + 1; j < live.Count; j++)
+                {
+                    Collider2D a = live[i], b = live[j];
+                    if (a._live && b._live && !ReferenceEquals(a._gameObject, b._gameObject) && !Touching.Exists(p => Pair(p, a, b)) && a.Overlaps(b))
+                    {
+                        Touching.Add((a, b));
+                        Send("OnTriggerEnter2D", a, b);
+                    }
+                }
+            foreach (var p in Touching.ToArray())
+                if (Touching.Exists(q => Pair(q, p.a, p.b)) && !p.a.Overlaps(p.b)) End(p);
+        }
+
+        internal static void Forget(Collider2D c)
+        {
+            foreach (var p in Touching.Where(p => ReferenceEquals(p.a, c) || ReferenceEquals(p.b, c)).ToArray()) End(p);
+        }
+
+        internal static void Clear() => Touching.Clear();
+
+        static void End((Collider2D a, Collider2D b) p)
+        {
+            Touching.RemoveAll(q => Pair(q, p.a, p.b));
+            Send("OnTriggerExit2D", p.a, p.b);
+        }
+
+        static bool Pair((Collider2D a, Collider2D b) p, Collider2D x, Collider2D y) =>
+            ReferenceEquals(p.a, x) && ReferenceEquals(p.b, y) || ReferenceEquals(p.a, y) && ReferenceEquals(p.b, x);
+
+        static void Send(string message, Collider2D a, Collider2D b)
+        {
+            a.gameObject.Notify(message, b);
+            b.gameObject.Notify(message, a);
+        }
+    }
+}
