@@ -76,18 +76,19 @@ namespace UnityEngine
             _fresh = true;
         }
 
-        // Sends the events whose time falls in the step (an event at 0 fires on the first step).
+        // Sends the events whose time falls in the step (an event at 0 fires on the first step); a hair of slack lets
+        // summed frame times reach an event at exactly the clip's end.
         internal void Advance(float dt)
         {
             AnimationClip clip = _clip;
             if (clip == null) return;
             float from = _time;
             bool fresh = _fresh;
-            _time = Math.Min(_time + dt, clip.length);
+            _time = clip.length - (_time + dt) < 1e-4f ? clip.length : _time + dt;
             _fresh = false;
             AnimationEvent e;
             for (int i = 0; _live && _clip == clip && (e = clip.Event(i)) != null; i++)
-                if ((e.time > from || fresh && e.time == from) && e.time <= _time) gameObject.SendMessage(e.functionName);
+                if ((e.time > from + 1e-4f || fresh && e.time <= from) && e.time <= _time + 1e-4f) gameObject.SendMessage(e.functionName);
         }
     }
 }

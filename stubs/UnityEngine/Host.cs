@@ -31,6 +31,13 @@ namespace UnityEngine
 
         public static void Step()
         {
+            Engine.Stepping = true;
+            try { Frame(); }
+            finally { Engine.Stepping = false; }
+        }
+
+        static void Frame()
+        {
             Time.frameCount++;
             Time.deltaTime = FrameTime;
             Time._time += FrameTime;
@@ -102,6 +109,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> Roots = new List<GameObject>();
         internal static readonly List<(Object obj, double time)> Doomed = new List<(Object, double)>();
         internal static int Building;
+        internal static bool Stepping;
 
         // Scene objects (no assets) in hierarchy order: each root, then its children depth first.
         internal static List<GameObject> Walk(bool includeInactive)

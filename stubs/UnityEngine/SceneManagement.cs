@@ -25,10 +25,11 @@ namespace UnityEngine.SceneManagement
         static int _frame;
 
         public static Scene GetActiveScene() => new Scene { name = _active };
-        public static void LoadScene(string sceneName) => Request(sceneName, Time.frameCount);
-        public static AsyncOperation LoadSceneAsync(string sceneName) => Request(sceneName, Time.frameCount + 1);
+        public static void LoadScene(string sceneName) => Request(sceneName, 0);
+        public static AsyncOperation LoadSceneAsync(string sceneName) => Request(sceneName, 1);
 
-        static AsyncOperation Request(string sceneName, int frame)
+        // later: 0 loads at the end of the current frame (the next one between frames), 1 a frame after that.
+        static AsyncOperation Request(string sceneName, int later)
         {
             if (!Host.HasScene(sceneName))
             {
@@ -36,7 +37,7 @@ namespace UnityEngine.SceneManagement
                 return null;
             }
             _next = sceneName;
-            _frame = frame;
+            _frame = Time.frameCount + (Engine.Stepping ? 0 : 1) + later;
             return _operation = new AsyncOperation();
         }
 
