@@ -18,11 +18,7 @@ namespace UnityEngine
         readonly List<AnimationEvent> _events = new List<AnimationEvent>();
 
         public float length { get; set; }
-        public AnimationEvent[] events
-        {
-            get => _events.ToArray();
-            set { _events.Clear(); foreach (AnimationEvent e in value) AddEvent(e); }
-        }
+        public AnimationEvent[] events => _events.ToArray();
 
         // Events are kept in time order.
         public void AddEvent(AnimationEvent evt)

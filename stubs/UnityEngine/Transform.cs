@@ -1,13 +1,12 @@
 // Stand-in for UnityEngine's Transform (the Unity engine is not available here): the parent and the ordered
 // children, local position/rotation/scale, and the world values worked out through the parent chain.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
 {
-    public sealed class Transform : Component, IEnumerable
+    public sealed class Transform : Component
     {
         Vector3 _localPosition;
         Quaternion _localRotation = Quaternion.identity;
@@ -50,8 +49,6 @@ namespace UnityEngine
                 if ((t = t._children.FirstOrDefault(c => c.name == part)) is null) return null;
             return t;
         }
-
-        public IEnumerator GetEnumerator() => _children.ToArray().GetEnumerator();
 
         public Vector3 TransformPoint(Vector3 p)
         {
