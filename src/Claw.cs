@@ -1,4 +1,5 @@
 using DG.Tweening;
+using EduUtils.GameUtil;
 using EduUtils.Visual;
 using UnityEngine;
 using UnityEngine.Events;

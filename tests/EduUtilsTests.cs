@@ -150,7 +150,9 @@ public class EduUtilsTests
         Assert.Empty(states);
         Host.Run(0.2f);
         Assert.Equal(new[] { FadeState.VISIBLE }, states);
-        Host.Run(1.0f);
+        Host.Run(0.7f);
+        Assert.Equal(new[] { FadeState.VISIBLE }, states);
+        Host.Run(0.4f);
         Assert.Equal(new[] { FadeState.VISIBLE, FadeState.INVISIBLE }, states);
         Assert.Equal(0f, screen.GetComponent<SpriteRenderer>().color.a);
     }
