@@ -21,9 +21,9 @@ public static class ChooseRoomScene
         game._relistenButton = Make.Sprite("relisten", null, -7, 3);
         game._characterSequence = Make.Looks("character", null, -7, -2, Characters);
         game._roomDefinitions = new List<RoomDefinitions>();
-        foreach (Transform character in game._characterSequence.transform)
+        foreach (var character in game._characterSequence.children)
         {
-            Make.Anim(character.gameObject, Make.Clip("idle", 1), Make.Clip("talk", 1));
+            Make.Anim(character, Make.Clip("idle", 1), Make.Clip("talk", 1));
             var sentences = new List<SentenceDefinition>();
             foreach (var room in Rooms)
             {
@@ -42,7 +42,7 @@ public static class ChooseRoomScene
             game._clickableAreas[i] = Make.Sprite(name, null, x, 1, 3);
             game._roomChars[i] = Make.Looks(name + "Guest", null, x, 1, Characters);
             game._roomChars[i].gameObject.SetActive(false);
-            Make.Obj<SpriteRenderer>(name, game._blackSequence.transform, x, 1);
+            Make.Obj<SpriteRenderer>(name + "Shade", game._blackSequence.transform, x, 1);
         }
         game._blackSequence.gameObject.SetActive(false);
     }

@@ -19,18 +19,18 @@ public static class KidsCleanUpScene
         game._grayMaterial = Make.Mat("gray");
         game._defMaterial = Make.Mat("default");
         game._kidPrefab = Make.Looks("kid", Make.Prefab("kids").transform, 0, 1, "boy", "girl");
-        foreach (Transform body in game._kidPrefab.transform)
+        foreach (var body in game._kidPrefab.children)
         {
-            var kid = body.gameObject.AddComponent<Kid>();
-            var hair = Make.Looks("hair", body, 0, 2, "dirty", "clean");
+            var kid = body.AddComponent<Kid>();
+            var hair = Make.Looks("hair", body.transform, 0, 2, "dirty", "clean");
             hair.setCurrentChildIndex(1);
             kid._dirts = new GameObject[4];
             var cleaners = new GameObject[4];
             for (int i = 0; i < 4; i++)
             {
                 float x = i == 1 ? 1.5f : 0, y = 2 - i * 0.5f;
-                kid._dirts[i] = i == 0 ? hair.gameObject : Make.Obj<SpriteRenderer>(Dirts[i], body, x, y).gameObject;
-                cleaners[i] = Make.Obj(Dirts[i] + "Cleaner", body, x, y);
+                kid._dirts[i] = i == 0 ? hair.gameObject : Make.Obj<SpriteRenderer>(Dirts[i], body.transform, x, y).gameObject;
+                cleaners[i] = Make.Obj(Dirts[i] + "Cleaner", body.transform, x, y);
                 Make.Anim(cleaners[i], Make.Clip("clean", 1));
                 cleaners[i].SetActive(false);
             }
