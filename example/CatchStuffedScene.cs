@@ -21,7 +21,6 @@ public static class CatchStuffedScene
         for (int i = 0; i < 4; i++)
             game._spawnPositions[i] = Make.Obj("spawn", null, i * 3 - 4.5f, -3).transform;
         var claw = Make.Obj<Claw>("claw");
-        claw.gameObject.AddComponent<SpriteRenderer>();
         claw._leftClaw = Make.Obj<SpriteRenderer>("left", claw.transform, -0.5f, -0.5f).transform;
         claw._rightClaw = Make.Obj<SpriteRenderer>("right", claw.transform, 0.5f, -0.5f).transform;
         claw._speed = 2;
