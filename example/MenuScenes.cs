@@ -1,5 +1,6 @@
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -12,6 +13,7 @@ public static class MenuScenes
 
     public static void Testing()
     {
+        Make.Obj<EventSystem>("events");
         Make.Obj<TestInterfaceHelper>("helper");
         var menu = Make.Obj<TestInterfaceController>("menu");
         menu._gameButtons = new Button[GameCount];
@@ -30,5 +32,9 @@ public static class MenuScenes
         screen._capButtons = new GameObject[ChapterCount];
         for (int i = 0; i < ChapterCount; i++)
             screen._capButtons[i] = Make.Sprite("chapter" + (i + 1), screen.transform, i * 4 - 6, 0, 3);
+        // The camera circles the screen's centre while CFX_Demo_RotateCamera.rotating is set.
+        var camera = Make.Obj<Camera>("camera");
+        camera.transform.position = new Vector3(0, 0, -10);
+        camera.gameObject.AddComponent<CFX_Demo_RotateCamera>().rotationCenter = screen._indicatorsContainer;
     }
 }
