@@ -126,7 +126,7 @@ public static class Shell
         var sprite = go.GetComponent<SpriteRenderer>();
         if (sprite != null && sprite.color != Color.white)
             text.AppendFormat(CultureInfo.InvariantCulture, " color=({0:0.##}, {1:0.##}, {2:0.##}, {3:0.##})", sprite.color.r, sprite.color.g, sprite.color.b, sprite.color.a);
-        if (sprite != null && sprite.material != null)
+        if (sprite != null && sprite.material != null && sprite.material.name != "Sprites-Default")
             text.Append(" material=" + sprite.material.name);
         if (Clickable(go))
             text.Append(" *");
