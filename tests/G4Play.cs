@@ -21,7 +21,7 @@ static class G4Play
     /// <summary>Whether the clip was heard since the last call.</summary>
     public static bool Heard(string clip)
     {
-        var heard = _log.ToString().Contains("[sound] " + clip + "\n");
+        var heard = _log.ToString().Contains("[sound] " + clip + System.Environment.NewLine);
         _log.GetStringBuilder().Clear();
         return heard;
     }
