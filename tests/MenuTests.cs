@@ -10,14 +10,14 @@ public class MenuTests
     public void MenuOpensAGameAndTheCloseButtonComesBackSelectingIt()
     {
         Play.Open("Testing");
-        Shell.Execute("click game2");
+        Shell.Execute("click game5");
         Host.Run(0.5f);
-        Assert.Equal("game2", SceneManager.GetActiveScene().name);
+        Assert.Equal("game5", SceneManager.GetActiveScene().name);
 
         Shell.Execute("click close");
         Host.Run(0.5f);
         Assert.Equal("Testing", SceneManager.GetActiveScene().name);
-        Assert.Equal("game2", EventSystem.current.currentSelectedGameObject.name);
+        Assert.Equal("game5", EventSystem.current.currentSelectedGameObject.name);
     }
 
     [Fact]
