@@ -8,7 +8,7 @@ public class IntruderTests
     [Fact]
     public void TappingTheIntruderOfEachRoundEndsTheGame()
     {
-        var game = G4Play.Open<IntruderGame>("game4");
+        var game = Play.Open<IntruderGame>("game4");
         for (int round = 1; round <= game._toAsk; round++)
         {
             var kinds = Object.FindObjectsOfType<ObjectSequence>().GroupBy(s => s.CurrentChildIndex).OrderBy(g => g.Count()).ToList();
@@ -16,13 +16,13 @@ public class IntruderTests
             var intruder = Assert.Single(kinds[0]).CurrentChild;
             var other = kinds[1].First().CurrentChild;
             Shell.Click(other);
-            Assert.True(G4Play.Heard("bad"));
+            Assert.True(Play.Heard("bad"));
             Assert.Equal("grayscale", other.GetComponent<SpriteRenderer>().material.name);
             Shell.Click(intruder);
-            Assert.True(G4Play.Heard("good"));
+            Assert.True(Play.Heard("good"));
             Assert.True(Host.RunUntil(() => game._asked == round, 10));
             Host.Run(2);
         }
-        G4Play.AssertEnded();
+        Play.AssertEnded();
     }
 }

@@ -8,12 +8,12 @@ public class MakingCakeTests
     /// <summary>Picks the i-th shape of each level i before the toppings: each layer sits on the first level's pick.</summary>
     static MakingCakeGame PlayToToppings()
     {
-        var game = G4Play.Open<MakingCakeGame>("game6");
+        var game = Play.Open<MakingCakeGame>("game6");
         for (int i = 0; i < 3; i++)
         {
             var level = game._cakeLevels[i];
             Shell.Click(level._shapes[i]);
-            Assert.True(G4Play.Heard("click"));
+            Assert.True(Play.Heard("click"));
             Host.Run(3);
             Assert.Equal(0, level._cakeSequence.CurrentChildIndex);
             if (i > 0)
@@ -28,7 +28,7 @@ public class MakingCakeTests
         var game = PlayToToppings();
         Shell.Click(game._cakeLevels[3]._checkButton);
         Assert.True(game._effectsContainer.activeSelf);
-        G4Play.AssertEnded();
+        Play.AssertEnded();
     }
 
     [Fact]
@@ -44,6 +44,6 @@ public class MakingCakeTests
         var stacked = Object.FindObjectsOfType<ObjectSequence>().Where(s => s.name == "round topping(Clone)");
         Assert.Equal(new[] { "candle topping", "cherry topping" }, stacked.Select(s => s.CurrentChild.name).OrderBy(n => n));
         Shell.Click(level._checkButton);
-        G4Play.AssertEnded();
+        Play.AssertEnded();
     }
 }

@@ -9,7 +9,7 @@ public class TheCraftTests
     [Fact]
     public void GivingEachCharacterTheToolAskedForEndsTheGame()
     {
-        var game = G4Play.Open<TheCraftGame>("game5");
+        var game = Play.Open<TheCraftGame>("game5");
         var asked = new List<int>();
         while (asked.Count < game._soundDefinitions.Count)
         {
@@ -22,13 +22,13 @@ public class TheCraftTests
             Assert.Equal(tool + "?", game._bubbleSequence.CurrentChild.GetComponent<ObjectSequence>().CurrentChild.name);
             var wrong = game._toolsSequence.First(s => s != right);
             Shell.Click(wrong.gameObject);
-            Assert.True(G4Play.Heard("bad"));
+            Assert.True(Play.Heard("bad"));
             Assert.Equal("grayscale", wrong.GetComponent<SpriteRenderer>().material.name);
             Shell.Click(right.gameObject);
-            Assert.True(G4Play.Heard("good"));
+            Assert.True(Play.Heard("good"));
             Assert.False(wrong.gameObject.activeSelf);
             Host.Run(3);
         }
-        G4Play.AssertEnded();
+        Play.AssertEnded();
     }
 }
