@@ -105,8 +105,14 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly && !typeof(Delegate).IsAssignableFrom(f.FieldType)
                         && (t.Assembly == typeof(Object).Assembly || (f.IsPublic || f.IsDefined(typeof(SerializeField))) && Serialized(f.FieldType)))
-                        f.SetValue(dst, CopyValue(f.GetValue(src), map));
+                        f.SetValue(dst, CopyValue(f.GetValue(src), map) ?? Empty(t, f.FieldType));
         }
+
+        // Unity serializes no null list or array: a script's clone gets an empty one.
+        static object Empty(Type owner, Type t) =>
+            owner.Assembly == typeof(Object).Assembly ? null
+            : t.IsArray ? Array.CreateInstance(t.GetElementType(), 0)
+            : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? Activator.CreateInstance(t) : null;
 
         static bool Serialized(Type t) =>
             t.IsArray ? t.GetArrayRank() == 1 && Serialized(t.GetElementType())

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine's 2D colliders and Physics2D (the Unity engine is not available here): no bodies move;
-// colliders are axis-aligned boxes and circles placed by their transform (offset and size scaled by lossyScale,
-// rotation ignored), hit-tested by OverlapPoint, and each frame two live colliders on different objects that start
-// or stop overlapping send OnTriggerEnter2D / OnTriggerExit2D to the scripts of both objects.
+// colliders are axis-aligned boxes and circles placed by their transform (the offset is a local point; the size is
+// scaled by lossyScale, rotation ignored), hit-tested by OverlapPoint, and each frame two live colliders on different
+// objects that start or stop overlapping send OnTriggerEnter2D / OnTriggerExit2D to the scripts of both objects.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,14 +26,8 @@ namespace UnityEngine
         public Vector2 offset { get; set; }
         public Bounds bounds => new Bounds(Center, new Vector3(Half.x * 2, Half.y * 2, 0));
 
-        internal Vector3 Center
-        {
-            get
-            {
-                Vector3 p = transform.position, s = transform.lossyScale;
-                return new Vector3(p.x + offset.x * s.x, p.y + offset.y * s.y, p.z);
-            }
-        }
+        // The offset is a point in the object's own space, so it turns and flips with the object.
+        internal Vector3 Center => transform.TransformPoint(offset);
 
         // Half the width and height; a circle's radius in both.
         internal abstract Vector2 Half { get; }
