@@ -56,18 +56,17 @@ public class CrosswalkTests
         var crosswalk = Waiting();
         var animal = Object.FindObjectsOfType<Animal>()[0];
         Shell.Click(crosswalk._lights[0].CurrentChild);
+        var at = animal.transform.position;
         var car = Object.Instantiate(crosswalk._carPrefab);
         var spot = new GameObject("spot").transform;
-        spot.position = Vector3.MoveTowards(animal.transform.position, crosswalk.transform.position, 1.2f);
+        spot.position = Vector3.MoveTowards(at, crosswalk.transform.position, 1.2f);
         car.Move(spot, crosswalk, true);
-        Host.Run(0.5f);
-        var at = animal.transform.position;
-        var carAt = car.transform.position;
-        Host.Run(0.5f);
-        Assert.Equal(at, animal.transform.position);
-        Assert.Equal(carAt, car.transform.position);
+        Host.Run(1);
+        // Its front sensor stops it at once; the car stands while the light is green.
+        Assert.True(Vector3.Distance(at, animal.transform.position) < 0.3f);
+        Assert.Equal(spot.position, car.transform.position);
         car.transform.position += Vector3.up * 4;
         Host.Run(0.5f);
-        Assert.NotEqual(at, animal.transform.position);
+        Assert.True(Vector3.Distance(at, animal.transform.position) > 1);
     }
 }
