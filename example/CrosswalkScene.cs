@@ -59,14 +59,14 @@ public static class CrosswalkScene
         level._B = Make.Obj("B", level.transform, 10).transform;
         level._animalsCount = count;
         level._time = level._repeatRate = 1;
-        level._crosswalks = xs.Select((x, i) => Crossing("crosswalk" + (i + 1), level.transform, x, car)).ToArray();
+        level._crosswalks = xs.Select((x, i) => Crossing(i + 1, level.transform, x, car)).ToArray();
         return level;
     }
 
-    /// <summary>A crossing: a road for cars along y, a light on each side, lanes for the cars both ways.</summary>
-    static Crosswalk Crossing(string name, Transform level, float x, Car car)
+    /// <summary>Crossing n: a road for cars along y, lanes both ways, a light on each side (red n, green n).</summary>
+    static Crosswalk Crossing(int n, Transform level, float x, Car car)
     {
-        var go = Make.Obj(name, level, x);
+        var go = Make.Obj("crosswalk" + n, level, x);
         go.AddComponent<SpriteRenderer>();
         go.tag = "crosswalk";
         Box(go, 2, 3);
@@ -78,7 +78,7 @@ public static class CrosswalkScene
         crosswalk._time = 0.5f;
         crosswalk._repeatRate = 1;
         crosswalk._carSpawnPoints = new[] { Make.Obj("top", go.transform, -0.5f, 6).transform, Make.Obj("bottom", go.transform, 0.5f, -6).transform };
-        crosswalk._lights = new[] { Make.Seq("light", go.transform, -2, 2.5f, "red", "green"), Make.Seq("light", go.transform, 2, -2.5f, "red", "green") };
+        crosswalk._lights = new[] { -1, 1 }.Select(side => Make.Seq("light", go.transform, 2 * side, -2.5f * side, "red" + n, "green" + n)).ToArray();
         return crosswalk;
     }
 }
