@@ -3,8 +3,8 @@ using EduUtils.Visual;
 using UnityEngine;
 
 /// <summary>
-/// game11: animals walk along x from _A or _B and cross roads where cars drive along y. Tap a crosswalk
-/// (or its light) while the light shows green to let the waiting animal cross.
+/// game11: animals walk along x from _A or _B and cross roads where cars drive along y. Tap the crossing
+/// where the animal waits, or its light (green n), while the light shows green.
 /// </summary>
 public static class CrosswalkScene
 {
