@@ -17,6 +17,7 @@ public static class Scenes
         Game("game4", IntruderScene.Build);
         Game("game5", TheCraftScene.Build);
         Game("game6", MakingCakeScene.Build);
+        Game("game11", CrosswalkScene.Build);
     }
 
     /// <summary>A game scene also holds the close button that leads back to the test menu.</summary>
