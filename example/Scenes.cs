@@ -14,7 +14,11 @@ public static class Scenes
         // MakingCakeGame, VegetableGameMain, BodyPartsGame, AnimalRecognizesBySound,
         // ChooseTheRightRoomGame, CrosswalkAnimalsGame, KidsCleanUpGame, CatchTheStuffedAnimal.
         // Each scene registers here when it is built: Game("gameN", XScene.Build);
+        Game("game4", IntruderScene.Build);
+        Game("game5", TheCraftScene.Build);
+        Game("game6", MakingCakeScene.Build);
         Game("game10", ChooseRoomScene.Build);
+        Game("game11", CrosswalkScene.Build);
         Game("game12", KidsCleanUpScene.Build);
         Game("game13", CatchStuffedScene.Build);
     }
