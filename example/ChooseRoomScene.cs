@@ -28,7 +28,7 @@ public static class ChooseRoomScene
             foreach (var room in Rooms)
             {
                 var name = character.name + "_" + room;
-                sentences.Add(new SentenceDefinition { _senctence = name, _sentenceClip = Make.Audio(name, 2) });
+                sentences.Add(new SentenceDefinition { _senctence = name, _sentenceClip = Make.Audio(name) });
             }
             game._roomDefinitions.Add(new RoomDefinitions { _charName = character.name, _sentences = sentences });
         }

@@ -7,8 +7,7 @@ public class KidsCleanUpTests
     [Fact]
     public void FourKidsAreCleanedToolByToolAndTheGameEndsInTheMovie()
     {
-        var log = G10Play.Open("game12");
-        var game = Object.FindObjectsOfType<KidsCleanUpGame>()[0];
+        var game = Play.Open<KidsCleanUpGame>("game12");
         var dirts = new[] { 1, 2, 3, 3 };
         for (int round = 0; round < dirts.Length; round++)
         {
@@ -17,30 +16,35 @@ public class KidsCleanUpTests
             Assert.All(game._cleanUpShapes, t => Assert.Same(game._defMaterial, t.GetComponent<SpriteRenderer>().material));
             if (round == 0)
             {
-                // A wrong tool is greyed and tilted, and sounds once for this kid; so does a tool already used.
+                // A wrong tool is greyed and tilted, and sounds once for this kid.
                 var wrong = game._cleanUpShapes.Where((t, i) => !kid._cleanerTypes.Contains((CleanerType)i)).First();
                 Shell.Click(wrong);
+                Assert.True(Play.Heard("bad"));
                 Shell.Click(wrong);
+                Assert.False(Play.Heard("bad"));
                 Host.Run(0.3f);
                 Assert.Same(game._grayMaterial, wrong.GetComponent<SpriteRenderer>().material);
                 Assert.Equal(10, Mathf.Abs(Mathf.DeltaAngle(0, wrong.transform.eulerAngles.z)), 1);
-                Assert.Equal(1, G10Play.Count(log, "[sound] bad"));
             }
             for (int d = 0; d < kid._cleanerTypes.Length; d++)
             {
                 var type = kid._cleanerTypes[d];
                 if (round == 1 && d == 1)
                 {
+                    // A tool already used on this kid counts as wrong.
                     Shell.Click(game._cleanUpShapes[(int)kid._cleanerTypes[0]]);
-                    Assert.Equal(2, G10Play.Count(log, "[sound] bad"));
+                    Assert.True(Play.Heard("bad"));
                 }
                 var dirt = kid._dirtsOriginal[(int)type];
                 Shell.Click(game._cleanUpShapes[(int)type]);
+                Assert.True(Play.Heard("good"));
                 Host.Run(1.2f);
-                Assert.True(type == CleanerType.HAIR ? dirt.transform.GetChild(1).gameObject.activeSelf : !dirt.activeSelf);
+                // A cleaned spot is hidden and the hair shows clean (the last kid's end leaves the scene).
+                if (round < dirts.Length - 1)
+                    Assert.True(type == CleanerType.HAIR ? dirt.transform.GetChild(1).gameObject.activeSelf : !dirt.activeSelf);
             }
             Host.Run(3.5f);
         }
-        G10Play.AssertEnds(log);
+        Play.AssertEnded();
     }
 }
