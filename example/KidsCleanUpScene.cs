@@ -17,7 +17,6 @@ public static class KidsCleanUpScene
         game._clickGoodEffect = Make.Effect("stars");
         game._clickBadEffect = Make.Effect("poof");
         game._grayMaterial = Make.Mat("gray");
-        game._defMaterial = Make.Mat("default");
         game._kidPrefab = Make.Looks("kid", Make.Prefab("kids").transform, 0, 1, "boy", "girl");
         foreach (var body in game._kidPrefab.children)
         {
@@ -41,9 +40,7 @@ public static class KidsCleanUpScene
         }
         game._cleanUpShapes = new GameObject[4];
         for (int i = 0; i < 4; i++)
-        {
             game._cleanUpShapes[i] = Make.Sprite(Tools[i], null, i * 3 - 4.5f, -3.5f);
-            game._cleanUpShapes[i].GetComponent<SpriteRenderer>().material = game._defMaterial;
-        }
+        game._defMaterial = game._cleanUpShapes[0].GetComponent<SpriteRenderer>().material;
     }
 }
