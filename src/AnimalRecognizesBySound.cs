@@ -117,9 +117,9 @@ public class AnimalRecognizesBySound : ZooMainGameScript
             _currentLevelIndex++;
         }
 
-        // The game ends once the index reaches the last prefab. For example, with 3 prefabs,
-        // prefabs 0 and 1 are played twice each, for 4 levels in total.
-        if (_currentLevelIndex < recognizesLevels.Length - 1)
+        // The game ends once the index passes the last prefab. For example, with 3 prefabs,
+        // each is played twice, for 6 levels in total.
+        if (_currentLevelIndex < recognizesLevels.Length)
         {
             ShowLevel();
         }

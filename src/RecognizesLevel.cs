@@ -77,10 +77,10 @@ public class RecognizesLevel : MonoBehaviour
         for (int i = 0; i < _animalShapes.Length; i++)
         {
             ObjectSequence animalShape = _animalShapes[i];
-            // Because of <=, indices 0 to _goodAnimalsCount get the target. For example,
-            // _goodAnimalsCount 2 gives 3 target shapes.
-            animalShape.setCurrentChildIndex(i <= _goodAnimalsCount ? SelectedAnimalIndex : otherAnimalsRandom.getRandom());
-            if (i <= _goodAnimalsCount)
+            // Indices below _goodAnimalsCount get the target. For example, _goodAnimalsCount 2
+            // gives 2 target shapes.
+            animalShape.setCurrentChildIndex(i < _goodAnimalsCount ? SelectedAnimalIndex : otherAnimalsRandom.getRandom());
+            if (i < _goodAnimalsCount)
             {
                 _animalsObjectSequenceList.Add(animalShape);
             }
