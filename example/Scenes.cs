@@ -14,6 +14,9 @@ public static class Scenes
         // MakingCakeGame, VegetableGameMain, BodyPartsGame, AnimalRecognizesBySound,
         // ChooseTheRightRoomGame, CrosswalkAnimalsGame, KidsCleanUpGame, CatchTheStuffedAnimal.
         // Each scene registers here when it is built: Game("gameN", XScene.Build);
+        Game("game7", VegetableScene.Build);
+        Game("game8", BodyPartsScene.Build);
+        Game("game9", AnimalRecognizesScene.Build);
     }
 
     /// <summary>A game scene also holds the close button that leads back to the test menu.</summary>
