@@ -13,11 +13,7 @@ static class G7Play
     /// <summary>Opens the game from the test menu and gives its game object.</summary>
     public static T Open<T>(string game) where T : Object
     {
-        Host.Reset();
-        Host.Log = Log = new StringWriter();
-        Scenes.Register();
-        SceneManager.LoadScene("Testing");
-        Host.Run(Shell.ActTime);
+        Log = Play.Open("Testing");
         Shell.Execute("click " + game);
         Host.Run(1);
         return Object.FindObjectsOfType<T>().Single();
