@@ -14,7 +14,6 @@ public static class VegetableScene
         var game = Make.Obj<VegetableGameMain>("game");
         game._vegetableAudioClips = Make.Audios(Items);
         game._badFXClip = Make.Audio("wrong");
-        game._goodFXClip = Make.Audio("right");
         game._shapeInstance = Make.Prefab("vegetables").AddComponent<ClickableShape>();
         foreach (var item in Items)
             Make.Obj(item, game._shapeInstance.transform);
