@@ -18,6 +18,9 @@ public static class Scenes
         Game("game5", TheCraftScene.Build);
         Game("game6", MakingCakeScene.Build);
         Game("game11", CrosswalkScene.Build);
+        Game("game7", VegetableScene.Build);
+        Game("game8", BodyPartsScene.Build);
+        Game("game9", AnimalRecognizesScene.Build);
     }
 
     /// <summary>A game scene also holds the close button that leads back to the test menu.</summary>
