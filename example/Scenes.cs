@@ -14,6 +14,9 @@ public static class Scenes
         // MakingCakeGame, VegetableGameMain, BodyPartsGame, AnimalRecognizesBySound,
         // ChooseTheRightRoomGame, CrosswalkAnimalsGame, KidsCleanUpGame, CatchTheStuffedAnimal.
         // Each scene registers here when it is built: Game("gameN", XScene.Build);
+        Game("game1", FruitRoomScene.Build);
+        Game("game2", AtFishingScene.Build);
+        Game("game3", VehicleTypeScene.Build);
     }
 
     /// <summary>A game scene also holds the close button that leads back to the test menu.</summary>

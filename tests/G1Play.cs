@@ -1,0 +1,34 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>Starts a game scene with the log captured, and checks that a game ended well.</summary>
+static class G1Play
+{
+    public static StringWriter Start(string scene)
+    {
+        Host.Reset();
+        var log = new StringWriter();
+        Host.Log = log;
+        Scenes.Register();
+        SceneManager.LoadScene(scene);
+        Host.Run(Shell.ActTime);
+        return log;
+    }
+
+    /// <summary>Clicks a wrong answer: it plays the bad sound.</summary>
+    public static void ClickWrong(StringWriter log, GameObject target)
+    {
+        log.GetStringBuilder().Clear();
+        Shell.Click(target);
+        Assert.Contains("wrong", log.ToString());
+    }
+
+    /// <summary>die(1) plays the chapter's good movie, then the chapter screen opens.</summary>
+    public static void AssertEnded(StringWriter log)
+    {
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Interface_Capitol", 10));
+        Assert.Contains("c1o1g.mp4", log.ToString());
+    }
+}
