@@ -14,8 +14,8 @@ public class AtFishingTests
         {
             var right = game._clickableSides[(int)asked.GetValue(game)];
             if (round == 0)
-                G1Play.ClickWrong(log, game._clickableSides[1 - (int)asked.GetValue(game)].gameObject);
-            Shell.Click(right.gameObject);
+                G1Play.Click(log, game._clickableSides[1 - (int)asked.GetValue(game)].gameObject, "wrong");
+            G1Play.Click(log, right.gameObject, "good");
             Assert.Equal(0, right.CurrentChildIndex);
             // The ship turns (2 s), then the next pair swims in (at most 2 s).
             Host.Run(4.5f);

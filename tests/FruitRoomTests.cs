@@ -12,18 +12,20 @@ public class FruitRoomTests
         var crates = Object.FindObjectsOfType<FruitRoomGame>()[0]._crates;
         for (int round = 0; round < crates[0].transform.childCount; round++)
         {
-            // The fruit asked is the newest one, each spawned right of the last.
+            // The player listens to the name (the fruit fades in meanwhile); the fruit asked is the
+            // newest one, each spawned right of the last.
+            Host.Run(1);
             var fruit = Host.SceneObjects().Last(go => go.name == "fruit(Clone)").GetComponent<ObjectSequence>();
             var right = crates.First(c => c.CurrentChildIndex == fruit.CurrentChildIndex);
             if (round == 0)
             {
                 var wrong = crates.First(c => c != right).CurrentChild;
-                G1Play.ClickWrong(log, wrong);
+                G1Play.Click(log, wrong, "wrong");
                 Assert.Equal("gray", wrong.GetComponent<SpriteRenderer>().material.name);
             }
-            Shell.Click(right.CurrentChild);
-            Assert.Contains(fruit.CurrentChild.name + "s", log.ToString());
-            Host.Run(1.5f);
+            G1Play.Click(log, right.CurrentChild, fruit.CurrentChild.name + "s");
+            Host.Run(0.6f);
+            Assert.Equal(Color.white, fruit.CurrentChild.GetComponent<SpriteRenderer>().color);
         }
         G1Play.AssertEnded(log);
     }

@@ -17,12 +17,12 @@ static class G1Play
         return log;
     }
 
-    /// <summary>Clicks a wrong answer: it plays the bad sound.</summary>
-    public static void ClickWrong(StringWriter log, GameObject target)
+    /// <summary>Clicks an answer and checks the sound it gives.</summary>
+    public static void Click(StringWriter log, GameObject target, string sound)
     {
         log.GetStringBuilder().Clear();
         Shell.Click(target);
-        Assert.Contains("wrong", log.ToString());
+        Assert.Contains("[sound] " + sound + "\n", log.ToString());
     }
 
     /// <summary>die(1) plays the chapter's good movie, then the chapter screen opens.</summary>

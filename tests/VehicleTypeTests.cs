@@ -18,11 +18,11 @@ public class VehicleTypeTests
             if (q == 0)
             {
                 var wrong = game._answerBubbles.First(b => b != right);
-                G1Play.ClickWrong(log, wrong.gameObject);
+                G1Play.Click(log, wrong.gameObject, "wrong");
                 Assert.All(wrong.GetComponentsInChildren<SpriteRenderer>(), s => Assert.Equal("gray", s.material.name));
             }
-            Shell.Click(right.gameObject);
-            Assert.False(road.gameObject.activeSelf);
+            G1Play.Click(log, right.gameObject, "good");
+            Assert.Equal(road.CurrentChildIndex, game._animatedVehicle.CurrentChildIndex);
         }
         G1Play.AssertEnded(log);
     }
