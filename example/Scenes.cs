@@ -17,6 +17,9 @@ public static class Scenes
         Game("game1", FruitRoomScene.Build);
         Game("game2", AtFishingScene.Build);
         Game("game3", VehicleTypeScene.Build);
+        Game("game4", IntruderScene.Build);
+        Game("game5", TheCraftScene.Build);
+        Game("game6", MakingCakeScene.Build);
     }
 
     /// <summary>A game scene also holds the close button that leads back to the test menu.</summary>
