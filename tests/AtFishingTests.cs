@@ -7,7 +7,7 @@ public class AtFishingTests
     [Fact]
     public void PlaysEachFishToTheEnd()
     {
-        var log = G1Play.Start("game2");
+        var log = Play.Open("game2");
         var game = Object.FindObjectsOfType<AtFishingGame>()[0];
         var asked = typeof(AtFishingGame).GetField("_askedSide", BindingFlags.NonPublic | BindingFlags.Instance);
         for (int round = 0; round < game._fishPrefab.transform.childCount; round++)

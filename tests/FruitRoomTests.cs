@@ -8,7 +8,7 @@ public class FruitRoomTests
     [Fact]
     public void PlaysEachFruitToTheEnd()
     {
-        var log = G1Play.Start("game1");
+        var log = Play.Open("game1");
         var crates = Object.FindObjectsOfType<FruitRoomGame>()[0]._crates;
         for (int round = 0; round < crates[0].transform.childCount; round++)
         {

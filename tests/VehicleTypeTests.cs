@@ -7,7 +7,7 @@ public class VehicleTypeTests
     [Fact]
     public void PlaysEachPassToTheEnd()
     {
-        var log = G1Play.Start("game3");
+        var log = Play.Open("game3");
         var game = Object.FindObjectsOfType<VehicleTypeGame>()[0];
         var road = game._roadIndicator;
         // Each type is asked once a pass, for _rounds + 1 passes.
