@@ -45,7 +45,7 @@ public class AtFishingGame : ZooMainGameScript
     SoundClip _playingSoundClip;
 
     int _askedSide;
-    bool _canClick = true;
+    bool _canClick;
 
     ObjectSequence _oldClickedSide;
 
