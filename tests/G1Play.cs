@@ -6,12 +6,15 @@ using Xunit;
 /// <summary>Clicks answers through the host and checks how a game ends.</summary>
 static class G1Play
 {
-    /// <summary>Clicks an answer and checks the sound it gives.</summary>
+    /// <summary>Clicks an answer and checks the sound it gives (none for null).</summary>
     public static void Click(StringWriter log, GameObject target, string sound)
     {
         log.GetStringBuilder().Clear();
         Shell.Click(target);
-        Assert.Contains("[sound] " + sound + System.Environment.NewLine, log.ToString());
+        if (sound == null)
+            Assert.DoesNotContain("[sound]", log.ToString());
+        else
+            Assert.Contains("[sound] " + sound + System.Environment.NewLine, log.ToString());
     }
 
     /// <summary>die(1) plays the chapter's good movie, then the chapter screen opens.</summary>
