@@ -7,22 +7,27 @@ public class AtFishingTests
     [Fact]
     public void PlaysEachFishToTheEnd()
     {
-        var log = Play.Open("game2");
+        Play.Open("game2");
         var game = Object.FindObjectsOfType<AtFishingGame>()[0];
         var asked = typeof(AtFishingGame).GetField("_askedSide", BindingFlags.NonPublic | BindingFlags.Instance);
         // A click before the fish have swum in (within 2 s) does nothing.
-        G1Play.Click(log, game._clickableSides[(int)asked.GetValue(game)].gameObject, null);
+        Shell.Click(game._clickableSides[(int)asked.GetValue(game)].gameObject);
+        Assert.False(Play.Heard("good"));
         for (int round = 0; round < game._fishPrefab.transform.childCount; round++)
         {
             Host.Run(2);
             var right = game._clickableSides[(int)asked.GetValue(game)];
             if (round == 0)
-                G1Play.Click(log, game._clickableSides[1 - (int)asked.GetValue(game)].gameObject, "wrong");
-            G1Play.Click(log, right.gameObject, "good");
+            {
+                Shell.Click(game._clickableSides[1 - (int)asked.GetValue(game)].gameObject);
+                Assert.True(Play.Heard("wrong"));
+            }
+            Shell.Click(right.gameObject);
+            Assert.True(Play.Heard("good"));
             Assert.Equal(0, right.CurrentChildIndex);
             // The ship turns, then the next pair comes.
             Host.Run(2);
         }
-        G1Play.AssertEnded(log);
+        Play.AssertEnded();
     }
 }

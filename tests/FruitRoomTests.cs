@@ -8,8 +8,7 @@ public class FruitRoomTests
     [Fact]
     public void PlaysEachFruitToTheEnd()
     {
-        var log = Play.Open("game1");
-        var crates = Object.FindObjectsOfType<FruitRoomGame>()[0]._crates;
+        var crates = Play.Open<FruitRoomGame>("game1")._crates;
         for (int round = 0; round < crates[0].transform.childCount; round++)
         {
             // The player listens to the name (the fruit fades in meanwhile); the fruit asked is the
@@ -20,13 +19,15 @@ public class FruitRoomTests
             if (round == 0)
             {
                 var wrong = crates.First(c => c != right).CurrentChild;
-                G1Play.Click(log, wrong, "wrong");
+                Shell.Click(wrong);
+                Assert.True(Play.Heard("wrong"));
                 Assert.Equal("gray", wrong.GetComponent<SpriteRenderer>().material.name);
             }
-            G1Play.Click(log, right.CurrentChild, fruit.CurrentChild.name + "s");
+            Shell.Click(right.CurrentChild);
+            Assert.True(Play.Heard(fruit.CurrentChild.name + "s"));
             Host.Run(0.6f);
             Assert.Equal(Color.white, fruit.CurrentChild.GetComponent<SpriteRenderer>().color);
         }
-        G1Play.AssertEnded(log);
+        Play.AssertEnded();
     }
 }

@@ -7,8 +7,7 @@ public class VehicleTypeTests
     [Fact]
     public void PlaysEachPassToTheEnd()
     {
-        var log = Play.Open("game3");
-        var game = Object.FindObjectsOfType<VehicleTypeGame>()[0];
+        var game = Play.Open<VehicleTypeGame>("game3");
         var road = game._roadIndicator;
         // Each type is asked once a pass, for _rounds + 1 passes.
         for (int q = 0; q < road.transform.childCount * (game._rounds + 1); q++)
@@ -18,12 +17,14 @@ public class VehicleTypeTests
             if (q == 0)
             {
                 var wrong = game._answerBubbles.First(b => b != right);
-                G1Play.Click(log, wrong.gameObject, "wrong");
+                Shell.Click(wrong.gameObject);
+                Assert.True(Play.Heard("wrong"));
                 Assert.All(wrong.GetComponentsInChildren<SpriteRenderer>(), s => Assert.Equal("gray", s.material.name));
             }
-            G1Play.Click(log, right.gameObject, "good");
+            Shell.Click(right.gameObject);
+            Assert.True(Play.Heard("good"));
             Assert.Equal(road.CurrentChildIndex, game._animatedVehicle.CurrentChildIndex);
         }
-        G1Play.AssertEnded(log);
+        Play.AssertEnded();
     }
 }
