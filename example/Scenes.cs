@@ -13,17 +13,16 @@ public static class Scenes
         // game1 .. game13: FruitRoomGame, AtFishingGame, VehicleTypeGame, IntruderGame, TheCraftGame,
         // MakingCakeGame, VegetableGameMain, BodyPartsGame, AnimalRecognizesBySound,
         // ChooseTheRightRoomGame, CrosswalkAnimalsGame, KidsCleanUpGame, CatchTheStuffedAnimal.
-        // Each scene registers here when it is built: Game("gameN", XScene.Build);
         Game("game1", FruitRoomScene.Build);
         Game("game2", AtFishingScene.Build);
         Game("game3", VehicleTypeScene.Build);
         Game("game4", IntruderScene.Build);
         Game("game5", TheCraftScene.Build);
         Game("game6", MakingCakeScene.Build);
-        Game("game11", CrosswalkScene.Build);
         Game("game7", VegetableScene.Build);
         Game("game8", BodyPartsScene.Build);
         Game("game9", AnimalRecognizesScene.Build);
+        Game("game11", CrosswalkScene.Build);
     }
 
     /// <summary>A game scene also holds the close button that leads back to the test menu.</summary>

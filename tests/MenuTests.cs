@@ -40,7 +40,7 @@ public class MenuTests
 
         Shell.Execute("hover chapter1");
         Host.Run(0.3f);
-        Assert.Equal(0f, other.eulerAngles.z, 2);
+        Assert.Equal(0f, Mathf.DeltaAngle(0, other.eulerAngles.z), 2);
         Assert.Equal(0f, current.eulerAngles.z);
     }
 
