@@ -46,10 +46,11 @@ public static class Play
         return heard;
     }
 
-    /// <summary>die(1) ran: the chapter's movie played and the chapter screen followed.</summary>
+    /// <summary>die(1) ran: the chapter's movie played and the chapter screen followed, and nothing threw.</summary>
     public static void AssertEnded()
     {
         Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Interface_Capitol", 10));
         Assert.Equal("c1o1g.mp4", Lines("[movie] ").Single());
+        Assert.Empty(Lines("[exception]"));
     }
 }
