@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -21,11 +23,19 @@ public static class Play
         return _log;
     }
 
-    /// <summary>Opens a game scene, lets its intro play, and returns its script.</summary>
-    public static T Open<T>(string scene) where T : Object
+    /// <summary>Opens a game from the test menu, lets its intro play, and returns its script.</summary>
+    public static T Open<T>(string game) where T : Object
     {
-        Open(scene, 2);
-        return Object.FindObjectsOfType<T>()[0];
+        Open("Testing");
+        Shell.Execute("click " + game);
+        Host.Run(2);
+        return Object.FindObjectsOfType<T>().Single();
+    }
+
+    /// <summary>The rest of each printed line that starts so, e.g. the clips after "[sound] ".</summary>
+    public static List<string> Lines(string start)
+    {
+        return _log.ToString().Split('\n').Where(l => l.StartsWith(start)).Select(l => l.Substring(start.Length).TrimEnd()).ToList();
     }
 
     /// <summary>Whether the clip was heard since the last call.</summary>
@@ -36,10 +46,11 @@ public static class Play
         return heard;
     }
 
-    /// <summary>die(1) ran: the chapter's movie played and the chapter screen followed.</summary>
+    /// <summary>die(1) ran: the chapter's movie played and the chapter screen followed, and nothing threw.</summary>
     public static void AssertEnded()
     {
         Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "Interface_Capitol", 10));
-        Assert.Contains("[movie] c1o1g.mp4", _log.ToString());
+        Assert.Equal("c1o1g.mp4", Lines("[movie] ").Single());
+        Assert.Empty(Lines("[exception]"));
     }
 }
