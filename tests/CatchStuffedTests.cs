@@ -11,7 +11,7 @@ public class CatchStuffedTests
         var clips = game._stuffedAnimalsAudioClips;
         for (int wave = 0; wave <= game._rounds; wave++)
         {
-            var name = clips[G10Play.Asked(clips)].name;
+            var name = clips[Play.Asked(clips)].name;
             if (wave == 0)
             {
                 // A wrong animal is greyed and sounds once.

@@ -12,7 +12,7 @@ public class ChooseRoomTests
         var clips = game._roomDefinitions[guest]._sentences.Select(s => s._sentenceClip).ToArray();
         for (int q = 0; q < clips.Length; q++)
         {
-            int room = G10Play.Asked(clips);
+            int room = Play.Asked(clips);
             if (q == 0)
             {
                 // A wrong room sounds once, however often it is clicked; the question can be heard again.

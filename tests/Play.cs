@@ -46,6 +46,13 @@ public static class Play
         return heard;
     }
 
+    /// <summary>Which of these clips the game has put on a sound source: the question it asks.</summary>
+    public static int Asked(AudioClip[] clips)
+    {
+        var sources = Object.FindObjectsOfType<AudioSource>();
+        return System.Array.FindIndex(clips, c => sources.Any(s => s.clip == c));
+    }
+
     /// <summary>die(1) ran: the chapter's movie played and the chapter screen followed, and nothing threw.</summary>
     public static void AssertEnded()
     {
