@@ -46,6 +46,8 @@ public class AtFishingGame : ZooMainGameScript
 
     int _askedSide;
     bool _canClick;
+    // Fish of this round that have swum in: clicks open once all of them have.
+    int _arrivedFishs;
 
     ObjectSequence _oldClickedSide;
 
@@ -158,6 +160,7 @@ public class AtFishingGame : ZooMainGameScript
     void SpawnFish()
     {
         _spawnedFishs = new List<ObjectSequence>();
+        _arrivedFishs = 0;
 
         // good rand
         var fishRand = new Randomizer(_fishPrefab.children);
@@ -178,7 +181,7 @@ public class AtFishingGame : ZooMainGameScript
             fish.setCurrentChildIndex(fishType[i]);
 
             // animate
-            fish.transform.DOMoveX(_positions[i].x, 1f).From(_positions[i].x < 0 ? -12 : 12).SetDelay(UnityEngine.Random.value).SetEase(Ease.OutExpo).OnComplete(() => { _canClick = true; });
+            fish.transform.DOMoveX(_positions[i].x, 1f).From(_positions[i].x < 0 ? -12 : 12).SetDelay(UnityEngine.Random.value).SetEase(Ease.OutExpo).OnComplete(() => { _canClick = ++_arrivedFishs == _positions.Length; });
             // Negative x scale mirrors the fish on the left.
             fish.transform.localScale = new Vector3((_positions[i].x < 0) ? -1 : 1, 1, 1);
 

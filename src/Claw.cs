@@ -1,5 +1,4 @@
 using DG.Tweening;
-using EduUtils.GameUtil;
 using EduUtils.Visual;
 using UnityEngine;
 using UnityEngine.Events;

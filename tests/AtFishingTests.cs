@@ -1,32 +1,54 @@
-using System.Reflection;
+using System.Linq;
+using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
 
 public class AtFishingTests
 {
+    static ObjectSequence[] Fishes()
+    {
+        return Object.FindObjectsOfType<Fish>().Select(f => f.GetComponent<ObjectSequence>()).ToArray();
+    }
+
+    /// <summary>The side of the fish that the game asks for by name: side 0 is the right one.</summary>
+    static ObjectSequence AskedSide(AtFishingGame game)
+    {
+        var asked = Fishes().Single(f => f.CurrentChild.name == Play.Lines("Ask: ").Last());
+        return game._clickableSides[asked.transform.position.x > 0 ? 0 : 1];
+    }
+
+    static int FishIn()
+    {
+        return Fishes().Count(f => Mathf.Abs(f.transform.position.x) == 6.5f);
+    }
+
     [Fact]
     public void PlaysEachFishToTheEnd()
     {
         Play.Open("game2");
         var game = Object.FindObjectsOfType<AtFishingGame>()[0];
-        var asked = typeof(AtFishingGame).GetField("_askedSide", BindingFlags.NonPublic | BindingFlags.Instance);
-        // A click before the fish have swum in (within 2 s) does nothing.
-        Shell.Click(game._clickableSides[(int)asked.GetValue(game)].gameObject);
-        Assert.False(Play.Heard("good"));
-        for (int round = 0; round < game._fishPrefab.transform.childCount; round++)
+        var right = AskedSide(game);
+        // A click before the fish have swum in does nothing.
+        Shell.Click(right.gameObject);
+        Assert.Empty(Play.Lines("Correct!"));
+        Assert.True(Host.RunUntil(() => FishIn() == 1, 2));
+        Shell.Click(right.gameObject);
+        Assert.True(Host.RunUntil(() => FishIn() == 2, 2));
+        Shell.Click(game._clickableSides.Single(s => s != right).gameObject);
+        Assert.True(Play.Heard("wrong"));
+        // Quick taps on the right side until the ship has turned: one answer a round.
+        for (float t = 0; t < 1.5f; t += Shell.ActTime)
+            Shell.Click(right.gameObject);
+        Assert.Single(Play.Lines("Correct!"));
+        Assert.Equal(0, right.CurrentChildIndex);
+        for (int round = 1; round < game._fishPrefab.transform.childCount; round++)
         {
-            Host.Run(2);
-            var right = game._clickableSides[(int)asked.GetValue(game)];
-            if (round == 0)
-            {
-                Shell.Click(game._clickableSides[1 - (int)asked.GetValue(game)].gameObject);
-                Assert.True(Play.Heard("wrong"));
-            }
+            // The ship turns (2 s), then the next pair swims in.
+            Host.Run(4);
+            right = AskedSide(game);
             Shell.Click(right.gameObject);
             Assert.True(Play.Heard("good"));
             Assert.Equal(0, right.CurrentChildIndex);
-            // The ship turns, then the next pair comes.
-            Host.Run(2);
         }
         Play.AssertEnded();
     }

@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class CrosswalkTests
@@ -33,8 +32,7 @@ public class CrosswalkTests
         // Two animals cross level1's road; level2's one animal stops again at its second crossing.
         Assert.Equal(1, wrong);
         Assert.Equal(4, right);
-        Assert.Contains("c1o1g.mp4", log.ToString());
-        Assert.Equal("Interface_Capitol", SceneManager.GetActiveScene().name);
+        Play.AssertEnded();
     }
 
     [Fact]

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace EduUtils.GameUtil
+namespace EduUtils.Visual
 {
     /// <summary>
     /// Travel times at the speed of distance units per time.
