@@ -39,7 +39,7 @@ namespace DG.Tweening
 
         static TweenerCore<Color, Color, ColorOptions> Paint(SpriteRenderer r, Color end, float duration, bool alphaOnly) =>
             To(r, () => r.color, c => r.color = alphaOnly ? new Color(r.color.r, r.color.g, r.color.b, c.a) : c,
-                Color.LerpUnclamped, end, duration, new ColorOptions { alphaOnly = alphaOnly });
+                Color.LerpUnclamped, end, duration, new ColorOptions());
 
         // v's constrained axis over current (v itself when unconstrained).
         internal static Vector3 Constrain(Vector3 current, Vector3 v, AxisConstraint axis) =>
@@ -76,10 +76,10 @@ namespace DG.Tweening
 
         // Starts from that alpha.
         public static TweenerCore<Color, Color, ColorOptions> From(this TweenerCore<Color, Color, ColorOptions> t,
-            float alpha, bool setImmediately = true, bool isRelative = false)
+            float alpha, bool setImmediately = true)
         {
             Color c = t.endValue;
-            c.a = alpha + (isRelative ? t.getter().a : 0);
+            c.a = alpha;
             t.SetStart(c, setImmediately);
             return t;
         }

@@ -135,5 +135,5 @@ namespace DG.Tweening.Core
 namespace DG.Tweening.Plugins.Options
 {
     public struct VectorOptions { public AxisConstraint axisConstraint; }
-    public struct ColorOptions { public bool alphaOnly; }
+    public struct ColorOptions { }
 }

@@ -18,7 +18,6 @@ namespace UnityEngine
         readonly List<AnimationEvent> _events = new List<AnimationEvent>();
 
         public float length { get; set; }
-        public AnimationEvent[] events => _events.ToArray();
 
         // Events are kept in time order.
         public void AddEvent(AnimationEvent evt)

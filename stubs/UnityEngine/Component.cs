@@ -13,13 +13,11 @@ namespace UnityEngine
         public GameObject gameObject => _gameObject;
         public Transform transform => _gameObject.transform;
         public override string name { get => _gameObject.name; set => _gameObject.name = value; }
-        public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
 
         public bool CompareTag(string tag) => _gameObject.CompareTag(tag);
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _gameObject.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string methodName) => _gameObject.SendMessage(methodName);
 
         internal virtual bool Enabled => true;
 

@@ -23,23 +23,21 @@ namespace UnityEngine
     // Button 0 only; Host.PointerDown/PointerUp take effect at the next frame.
     public static class Input
     {
-        internal static bool _pressed, _released, _down, _up, _held;
+        internal static bool _pressed, _released, _down, _up;
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetMouseButtonDown(int button) => button == 0 && _down;
         public static bool GetMouseButtonUp(int button) => button == 0 && _up;
-        public static bool GetMouseButton(int button) => button == 0 && _held;
 
         internal static void Tick()
         {
             _down = _pressed;
             _up = _released;
-            _held = !_up && (_held || _down);
             _pressed = _released = false;
         }
 
         internal static void Clear()
         {
-            _pressed = _released = _down = _up = _held = false;
+            _pressed = _released = _down = _up = false;
             mousePosition = Vector3.zero;
         }
     }
@@ -55,17 +53,11 @@ namespace UnityEngine
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
     }
 
-    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
-    public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
-
     public static class Handheld
     {
-        public static bool PlayFullScreenMovie(string path, Color bgColor = default,
-            FullScreenMovieControlMode controlMode = FullScreenMovieControlMode.Full,
-            FullScreenMovieScalingMode scalingMode = FullScreenMovieScalingMode.AspectFit)
+        public static void PlayFullScreenMovie(string path)
         {
             Host.Log.WriteLine("[movie] " + path);
-            return true;
         }
     }
 
@@ -74,14 +66,12 @@ namespace UnityEngine
 
     public sealed class HeaderAttribute : PropertyAttribute
     {
-        public readonly string header;
-        public HeaderAttribute(string header) => this.header = header;
+        public HeaderAttribute(string header) { }
     }
 
     public sealed class RangeAttribute : PropertyAttribute
     {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public RangeAttribute(float min, float max) { }
     }
 
     // Marks a private field that Unity serializes, so Instantiate copies it.

@@ -135,7 +135,7 @@ namespace UnityEngine
             foreach (Transform child in g.transform._children.ToArray()) Refresh(child.gameObject);
         }
 
-        // Destroys now: OnDisable and OnDestroy first (unless quiet), then the object leaves the scene.
+        // Destroys now: OnDisable first (unless quiet), then the object leaves the scene.
         internal static void DestroyNow(Object o, bool quiet = false)
         {
             if (!o) return;
@@ -154,7 +154,6 @@ namespace UnityEngine
                 if (!quiet && c._live) { c._live = false; c.Live(false); }
                 if (c is MonoBehaviour m)
                 {
-                    if (!quiet && m._awoken) m.Message("OnDestroy");
                     Coroutine.StopAll(m);
                     m.CancelInvoke();
                 }

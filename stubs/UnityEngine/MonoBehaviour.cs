@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's MonoBehaviour, coroutines and yield instructions (the Unity engine is not available
-// here): messages (Awake, OnEnable, Start, Update, OnDisable, OnDestroy, OnTriggerEnter2D...) are found by name,
+// here): messages (Awake, OnEnable, Start, Update, OnDisable, OnTriggerEnter2D...) are found by name,
 // private ones too; coroutines resume once per frame after Update; Invoke calls a method by name later.
 using System;
 using System.Collections;
@@ -98,20 +98,18 @@ namespace UnityEngine
         internal override bool keepWaiting => !_predicate();
     }
 
-    // A running coroutine: a stack of iterators (a yielded IEnumerator runs nested) and what the top one waits for.
+    // A running coroutine: its iterator and what it waits for.
     public sealed class Coroutine : YieldInstruction
     {
         static readonly List<Coroutine> Running = new List<Coroutine>();
         readonly MonoBehaviour _owner;
-        readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
+        readonly IEnumerator _routine;
         object _wait;
         int _frame;
         double _until;
         bool _done;
 
-        Coroutine(MonoBehaviour owner) => _owner = owner;
-
-        internal override bool keepWaiting => !_done;
+        Coroutine(MonoBehaviour owner, IEnumerator routine) { _owner = owner; _routine = routine; }
 
         // Runs at once up to the first yield.
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
@@ -122,8 +120,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine(owner);
-            c._stack.Push(routine);
+            var c = new Coroutine(owner, routine);
             Running.Add(c);
             c.Resume();
             return c;
@@ -149,20 +146,17 @@ namespace UnityEngine
 
         void Resume()
         {
-            while (_stack.Count > 0 && !_done)
+            bool more;
+            try { more = _routine.MoveNext(); }
+            catch (Exception e) { Host.Fail(e); more = false; }
+            if (!more)
             {
-                IEnumerator top = _stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { Host.Fail(e); break; }
-                if (!more) { _stack.Pop(); continue; }
-                if (top.Current is IEnumerator nested) { _stack.Push(nested); continue; }
-                _wait = top.Current;
-                _frame = Time.frameCount;
-                if (_wait is WaitForSeconds w) _until = Time._time + w._seconds;
+                Stop();
                 return;
             }
-            Stop();
+            _wait = _routine.Current;
+            _frame = Time.frameCount;
+            if (_wait is WaitForSeconds w) _until = Time._time + w._seconds;
         }
 
         void Stop()

@@ -56,13 +56,7 @@ namespace UnityEngine
         static T Clone<T>(T original, Transform parent, bool setParent, Vector3? position, Quaternion rotation) where T : Object
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src is null)
-            {
-                var copy = (T)original.MemberwiseClone();
-                copy._name = original._name + "(Clone)";
-                return copy;
-            }
+            GameObject src = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject root = CopyTree(src, map);
             foreach (var pair in map)

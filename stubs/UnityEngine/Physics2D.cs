@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's 2D colliders and Physics2D (the Unity engine is not available here): no bodies move;
-// colliders are axis-aligned boxes and circles placed by their transform (the offset is a local point; the size is
+// colliders are axis-aligned boxes placed by their transform (the offset is a local point; the size is
 // scaled by lossyScale, rotation ignored), hit-tested by OverlapPoint, and each frame two live colliders on different
 // objects that start or stop overlapping send OnTriggerEnter2D / OnTriggerExit2D to the scripts of both objects.
 using System;
@@ -12,10 +12,6 @@ namespace UnityEngine
     {
         public Vector3 center, size;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; this.size = size; }
-        public Vector3 extents => size * 0.5f;
-
-        public bool Contains(Vector3 point) =>
-            Math.Abs(point.x - center.x) <= size.x / 2 && Math.Abs(point.y - center.y) <= size.y / 2 && Math.Abs(point.z - center.z) <= size.z / 2;
     }
 
     public abstract class Collider2D : Behaviour
@@ -27,7 +23,7 @@ namespace UnityEngine
         // The offset is a point in the object's own space, so it turns and flips with the object.
         internal Vector3 Center => transform.TransformPoint(offset);
 
-        // Half the width and height; a circle's radius in both.
+        // Half the width and height.
         internal abstract Vector2 Half { get; }
 
         // The distance from p to the shape (0 inside).
@@ -36,7 +32,6 @@ namespace UnityEngine
             Vector3 c = Center;
             Vector2 h = Half;
             float dx = Math.Abs(p.x - c.x), dy = Math.Abs(p.y - c.y);
-            if (this is CircleCollider2D) return Math.Max(MathF.Sqrt(dx * dx + dy * dy) - h.x, 0);
             dx = Math.Max(dx - h.x, 0);
             dy = Math.Max(dy - h.y, 0);
             return MathF.Sqrt(dx * dx + dy * dy);
@@ -44,8 +39,6 @@ namespace UnityEngine
 
         internal bool Overlaps(Collider2D o)
         {
-            if (o is CircleCollider2D) return Gap(o.Center) < o.Half.x;
-            if (this is CircleCollider2D) return o.Gap(Center) < Half.x;
             Vector3 a = Center, b = o.Center;
             return Math.Abs(a.x - b.x) < Half.x + o.Half.x && Math.Abs(a.y - b.y) < Half.y + o.Half.y;
         }
@@ -67,21 +60,6 @@ namespace UnityEngine
             {
                 Vector3 s = transform.lossyScale;
                 return new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2);
-            }
-        }
-    }
-
-    public sealed class CircleCollider2D : Collider2D
-    {
-        public float radius { get; set; } = 0.5f;
-
-        internal override Vector2 Half
-        {
-            get
-            {
-                Vector3 s = transform.lossyScale;
-                float r = radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
-                return new Vector2(r, r);
             }
         }
     }

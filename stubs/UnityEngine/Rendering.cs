@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine's SpriteRenderer, Material and ParticleSystem (the Unity engine is not available here):
 // nothing is drawn, only the data is kept (colour, material, sorting); a particle system is alive for its duration
-// after it starts (when its object becomes active, or on Play), or until Stop when it loops.
+// after it starts (when its object becomes active), or until Stop when it loops.
 using System;
 using System.Linq;
 
@@ -8,7 +8,6 @@ namespace UnityEngine
 {
     public class Material : Object
     {
-        public Color color { get; set; } = Color.white;
     }
 
     public sealed class SpriteRenderer : Component
@@ -26,25 +25,11 @@ namespace UnityEngine
         [NonSerialized] double _start;
         [NonSerialized] bool _playing;
 
-        // Unity reads these through main; here they can also be set directly.
+        // Unity sets these through main; here the scene builder sets them directly.
         public float duration { get; set; } = 5f;
         public bool loop { get; set; }
-        public MainModule main => new MainModule(this);
-
-        public struct MainModule
-        {
-            readonly ParticleSystem _system;
-            internal MainModule(ParticleSystem system) => _system = system;
-            public float duration { get => _system.duration; set => _system.duration = value; }
-            public bool loop { get => _system.loop; set => _system.loop = value; }
-        }
 
         public bool isPlaying => _live && _playing && (loop || Time._time < _start + duration - 1e-4);
-
-        public void Play(bool withChildren = true)
-        {
-            foreach (ParticleSystem p in Systems(withChildren)) p.Begin();
-        }
 
         public void Stop(bool withChildren = true)
         {

@@ -3,10 +3,9 @@
 // DontDestroyOnLoad and builds the new scene: LoadScene at the end of this frame, LoadSceneAsync on a later frame.
 namespace UnityEngine
 {
-    public class AsyncOperation : YieldInstruction
+    public class AsyncOperation
     {
         public bool isDone { get; internal set; }
-        internal override bool keepWaiting => !isDone;
     }
 }
 
@@ -62,19 +61,15 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult { Ok, InvalidData }
-
     // No analytics service: the event and its values are printed to Host.Log.
     public static class Analytics
     {
-        public static AnalyticsResult CustomEvent(string customEventName, System.Collections.Generic.IDictionary<string, object> eventData)
+        public static void CustomEvent(string customEventName, System.Collections.Generic.IDictionary<string, object> eventData)
         {
-            if (string.IsNullOrEmpty(customEventName)) return AnalyticsResult.InvalidData;
             var values = new System.Text.StringBuilder();
             if (eventData != null)
                 foreach (var pair in eventData) values.Append(' ').Append(pair.Key).Append('=').Append(pair.Value);
             Host.Log.WriteLine("[analytics] " + customEventName + values);
-            return AnalyticsResult.Ok;
         }
     }
 }

@@ -41,14 +41,8 @@ namespace UnityEngine
         public int childCount => _children.Count;
         public Transform GetChild(int index) => _children[index];
 
-        // A child by name, or a path of names separated by '/'.
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-                if ((t = t._children.FirstOrDefault(c => c.name == part)) is null) return null;
-            return t;
-        }
+        // A child by name.
+        public Transform Find(string n) => _children.FirstOrDefault(c => c.name == n);
 
         public Vector3 TransformPoint(Vector3 p)
         {
