@@ -10,6 +10,8 @@ public static class Scenes
     {
         Host.RegisterScene("Testing", MenuScenes.Testing);
         Host.RegisterScene("Interface_Capitol", MenuScenes.Chapters);
+        // Not in the test menu: the pencil and its brush buttons.
+        Host.RegisterScene("Pencil", PencilScene.Build);
         // game1 .. game13: FruitRoomGame, AtFishingGame, VehicleTypeGame, IntruderGame, TheCraftGame,
         // MakingCakeGame, VegetableGameMain, BodyPartsGame, AnimalRecognizesBySound,
         // ChooseTheRightRoomGame, CrosswalkAnimalsGame, KidsCleanUpGame, CatchTheStuffedAnimal.

@@ -66,40 +66,24 @@ public class EffectTests
     [Fact]
     public void PencilShowsOneMaskAndReportsTheClipEnd()
     {
-        Play.Open("Testing");
-        Pencil pencil = null;
-        Host.Build(() =>
-        {
-            pencil = Make.Obj<Pencil>("pencil");
-            Make.Anim(pencil.gameObject, Make.Clip("idle", 1f), Make.Clip("brush", 1f, "OnComplete"));
-            pencil._masks = new[] { Make.Obj("mask0", pencil.transform), Make.Obj("mask1", pencil.transform), Make.Obj("mask2", pencil.transform) };
-        });
-        var completed = 0;
-        pencil.BrushComplete += () => completed++;
-
-        pencil.PlayAnimation("brush", 2);
+        Play.Open("Pencil");
+        var pencil = Object.FindObjectsOfType<Pencil>()[0];
+        Shell.Execute("click brush2");
         Assert.Equal(new[] { false, true, false }, System.Array.ConvertAll(pencil._masks, m => m.activeSelf));
-        Host.Run(1.1f);
-        Assert.Equal(1, completed);
+        Host.Run(1f);
+        Assert.Single(Play.Lines("Brush complete"));
         Assert.False(pencil.GetComponent<Animator>().enabled);
     }
 
     [Fact]
     public void GetOrAddComponentKeepsOneAndSetColorWithChildrenReachesHiddenChildren()
     {
-        Play.Open("Testing");
-        GameObject parent = null, hidden = null;
-        Host.Build(() =>
-        {
-            parent = Make.Sprite("parent");
-            hidden = Make.Sprite("hidden", parent.transform);
-            hidden.SetActive(false);
-        });
-        var first = parent.GetOrAddComponent<AudioSource>();
-        Assert.Same(first, parent.GetOrAddComponent<AudioSource>());
+        Play.Open("Pencil");
+        var pencil = Object.FindObjectsOfType<Pencil>()[0].gameObject;
+        var first = pencil.GetOrAddComponent<AudioSource>();
+        Assert.Same(first, pencil.GetOrAddComponent<AudioSource>());
 
-        parent.GetComponent<SpriteRenderer>().SetColorWithChildren(Color.gray);
-        Assert.Equal(Color.gray, hidden.GetComponent<SpriteRenderer>().color);
-        Assert.Equal(Color.gray, parent.GetComponent<SpriteRenderer>().color);
+        // The builder coloured the pencil while its masks were hidden.
+        Assert.All(pencil.GetComponentsInChildren<SpriteRenderer>(true), s => Assert.Equal(PencilScene.Colour, s.color));
     }
 }
