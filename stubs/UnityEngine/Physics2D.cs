@@ -26,15 +26,11 @@ namespace UnityEngine
         // Half the width and height.
         internal abstract Vector2 Half { get; }
 
-        // The distance from p to the shape (0 inside).
-        internal float Gap(Vector2 p)
+        // Whether p lies in the box, edges included.
+        internal bool Contains(Vector2 p)
         {
             Vector3 c = Center;
-            Vector2 h = Half;
-            float dx = Math.Abs(p.x - c.x), dy = Math.Abs(p.y - c.y);
-            dx = Math.Max(dx - h.x, 0);
-            dy = Math.Max(dy - h.y, 0);
-            return MathF.Sqrt(dx * dx + dy * dy);
+            return Math.Abs(p.x - c.x) <= Half.x && Math.Abs(p.y - c.y) <= Half.y;
         }
 
         internal bool Overlaps(Collider2D o)
@@ -69,7 +65,7 @@ namespace UnityEngine
         static readonly List<(Collider2D a, Collider2D b)> Touching = new List<(Collider2D, Collider2D)>();
 
         // The live collider containing the point that comes last in hierarchy order (drawn on top).
-        public static Collider2D OverlapPoint(Vector2 point) => Engine.Live<Collider2D>().LastOrDefault(c => c.Gap(point) <= 0);
+        public static Collider2D OverlapPoint(Vector2 point) => Engine.Live<Collider2D>().LastOrDefault(c => c.Contains(point));
 
         internal static void Simulate()
         {
