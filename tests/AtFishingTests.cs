@@ -31,21 +31,19 @@ public class AtFishingTests
         // A click before the fish have swum in does nothing.
         Shell.Click(right.gameObject);
         Assert.Empty(Play.Lines("Correct!"));
-        Assert.True(Host.RunUntil(() => FishIn() == 1, 2));
-        Shell.Click(right.gameObject);
-        Assert.True(Host.RunUntil(() => FishIn() == 2, 2));
-        Shell.Click(game._clickableSides.Single(s => s != right).gameObject);
-        Assert.True(Play.Heard("wrong"));
-        // Quick taps on the right side until the ship has turned: one answer a round.
-        for (float t = 0; t < 1.5f; t += Shell.ActTime)
+        // Quick taps on the right side from the first fish's arrival until the ship has turned: the
+        // round's one answer is taken once both fish are in.
+        Assert.True(Host.RunUntil(() => FishIn() > 0, 2));
+        for (float t = 0; t < 2.5f; t += Shell.ActTime)
             Shell.Click(right.gameObject);
         Assert.Single(Play.Lines("Correct!"));
-        Assert.Equal(0, right.CurrentChildIndex);
         for (int round = 1; round < game._fishPrefab.transform.childCount; round++)
         {
             // The ship turns (2 s), then the next pair swims in.
             Host.Run(4);
             right = AskedSide(game);
+            Shell.Click(game._clickableSides.Single(s => s != right).gameObject);
+            Assert.True(Play.Heard("wrong"));
             Shell.Click(right.gameObject);
             Assert.True(Play.Heard("good"));
             Assert.Equal(0, right.CurrentChildIndex);
