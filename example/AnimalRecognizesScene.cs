@@ -23,7 +23,7 @@ public static class AnimalRecognizesScene
         game.recognizesLevels = new[] { Level("level1", 3, 1, stars, grey), Level("level2", 3, 2, stars, grey) };
     }
 
-    /// <summary>A prefab of shapes, each a sequence of the animals in the order of the clips.</summary>
+    /// <summary>A prefab of shapes of growing sizes, each a sequence of the animals in the order of the clips.</summary>
     static RecognizesLevel Level(string name, int shapes, int targets, ParticleSystemCleaner stars, Material grey)
     {
         var level = Make.Prefab(name).AddComponent<RecognizesLevel>();
@@ -35,6 +35,7 @@ public static class AnimalRecognizesScene
         for (int i = 0; i < shapes; i++)
         {
             level._animalShapes[i] = Make.Sprite("shape" + (i + 1), level.transform, i * 3 - 3, 0, 2).AddComponent<ObjectSequence>();
+            level._animalShapes[i].transform.localScale = Vector3.one * (1 + i * 0.2f);
             foreach (var animal in Animals)
                 Make.Obj<SpriteRenderer>(animal, level._animalShapes[i].transform);
         }

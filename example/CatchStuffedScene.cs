@@ -15,7 +15,7 @@ public static class CatchStuffedScene
         game._stuffedAnimalsAudioClips = Make.Audios(Animals);
         game._grayscaleMaterial = Make.Mat("grayscale");
         game._relistenButton = Make.Sprite("relisten", null, -7, 3);
-        game._rounds = 3;
+        game._rounds = 4;
         game._stuffedAnimalPrefab = Make.Seq("animal", Make.Prefab("animals").transform, 0, 0, Animals);
         game._spawnPositions = new Transform[4];
         for (int i = 0; i < 4; i++)

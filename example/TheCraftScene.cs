@@ -3,13 +3,13 @@ using EduUtils.Visual;
 using UnityEngine;
 
 /// <summary>
-/// TheCraftGame: three characters who each ask for one of their two tools, a bubble showing the tool
+/// TheCraftGame: four characters who each ask for one of their two tools, a bubble showing the tool
 /// asked for, and three tool slots.
 /// </summary>
 public static class TheCraftScene
 {
-    static readonly string[] Characters = { "carpenter", "painter", "baker" };
-    static readonly string[][] Tools = { new[] { "hammer", "saw" }, new[] { "brush", "roller" }, new[] { "whisk", "spoon" } };
+    static readonly string[] Characters = { "carpenter", "painter", "baker", "gardener" };
+    static readonly string[][] Tools = { new[] { "hammer", "saw" }, new[] { "brush", "roller" }, new[] { "whisk", "spoon" }, new[] { "rake", "shovel" } };
 
     public static void Build()
     {
@@ -25,8 +25,8 @@ public static class TheCraftScene
         game._relistenButton = Make.Sprite("relisten", null, -5, 0);
         game._bubbleSequence = Make.Obj<ObjectSequence>("bubble", null, -1, 3);
         game._soundDefinitions = new List<SoundDefinition>();
-        game._toolsSequence = new ObjectSequence[Characters.Length];
-        for (int i = 0; i < Characters.Length; i++)
+        game._toolsSequence = new ObjectSequence[3];
+        for (int i = 0; i < 3; i++)
             game._toolsSequence[i] = Make.Sprite("tool" + (i + 1), null, i * 3 - 3, -2, 2).AddComponent<ObjectSequence>();
         for (int c = 0; c < Characters.Length; c++)
         {

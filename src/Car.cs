@@ -94,7 +94,8 @@ public class Car : MonoBehaviour
 
     void Update()
     {        
-        // Movement follows the crosswalk's light each frame; green stops the car wherever it is.
+        // Movement follows the crosswalk's light each frame; green stops the car wherever it is, and
+        // so does a car that its sensor detects ahead.
         if (_crosswalk._state == CrosswalkState.GREEN)
         {
             _move = false;
@@ -103,7 +104,7 @@ public class Car : MonoBehaviour
         {
             _move = true;
         }
-        if (_move)
+        if (_move && !_brake)
         {
             float delta = _speed * Time.deltaTime;
             // The end point mirrors the spawn on the axis the car travels along.

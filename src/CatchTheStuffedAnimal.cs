@@ -108,9 +108,9 @@ public class CatchTheStuffedAnimal : ZooMainGameScript
     /// </summary>
     private void CatchComplete()
     {
-        // Each catch before _rounds is reached spawns a new wave, so the game runs _rounds + 1
-        // waves. For example, with _rounds = 3 there are 4 catches before die(1).
-        if (_currentRound < _rounds)
+        // Each catch before the last round spawns a new wave, so the game runs _rounds waves. For
+        // example, with _rounds = 3 there are 3 catches before die(1).
+        if (_currentRound < _rounds - 1)
         {
             _currentRound++;
             SpawnStuffedAnimalWave();
@@ -142,8 +142,8 @@ public class CatchTheStuffedAnimal : ZooMainGameScript
         // Blocking the target index keeps the three distractor picks from repeating the animal
         // whose sound is played.
         othersRandom.randomRule.addBlock(goodIndex);
-        // Four indices are always drawn, but only the first _animalsCount entries are spawned
-        // after the shuffle.
+        // Four indices are always drawn; the first _animalsCount of them, the target's among them,
+        // are shuffled and spawned.
         int[] indices = new int[]
         {
             goodIndex,
@@ -151,6 +151,7 @@ public class CatchTheStuffedAnimal : ZooMainGameScript
             othersRandom.getRandom(),
             othersRandom.getRandom()
         };
+        System.Array.Resize(ref indices, _animalsCount);
         ArrayUtils.randomize(ref indices);
 
         for (int i = 0; i < _animalsCount; i++)

@@ -157,6 +157,8 @@ public class ChooseTheRightRoomGame : ZooMainGameScript
             {
                 _canClick = false;
                 Debug.Log("Correct");
+                // Stops the question's talk routine, which would send the character to idle later on.
+                StopAllCoroutines();
                 StartCoroutine(TalkRoutine(true));
 
                 SoundManager.getInstance().StopAll();
@@ -168,7 +170,9 @@ public class ChooseTheRightRoomGame : ZooMainGameScript
                 _blackSequence.gameObject.SetActive(true);
                 _blackSequence.setCurrentChildIndex(index);
 
-                // The solved room stops listening, so it cannot be answered or highlighted again.
+                // The solved room loses its hover darkening and stops listening, so it cannot be
+                // answered or highlighted again.
+                _roomClickableRenderers[index].color = Color.clear;
                 target.GetComponent<MouseEventSystem>().MouseEvent -= OnAreaClick;
                 Instantiate(_starsEffect, target.transform.position, transform.rotation).ParticleSystemDone += EffectDone;
 

@@ -26,9 +26,9 @@ public class CrosswalkAnimalsGame : ZooMainGameScript
 
     private void OnFadeDone(FadeScreen target, FadeState state)
     {
-        // After FadeInOut the screen is fully covered, then comes back to INVISIBLE; the level
-        // swap happens on that return.
-        if (state == FadeState.INVISIBLE)
+        // FadeInOut reports VISIBLE once the screen is fully covered, and the level swap happens
+        // then, before it comes back to INVISIBLE.
+        if (state == FadeState.VISIBLE)
             ShowLevel();
     }
 
@@ -60,8 +60,7 @@ public class CrosswalkAnimalsGame : ZooMainGameScript
         }        
         else
         {
-            // No new level is spawned here; OnFadeDone calls ShowLevel when the fade returns to
-            // invisible.
+            // No new level is spawned here; OnFadeDone calls ShowLevel when the screen is covered.
             _fsScreen.FadeInOut(0.7f, 0.5f);
         }
     }

@@ -47,6 +47,8 @@ public class RecognizesLevel : MonoBehaviour
         // Clicks stay blocked until the intro coroutine finishes.
         _canClick = false;
 
+        // Shuffled before the scales are recorded, so each scale stays at its shape's index.
+        ArrayUtils.randomize(ref _animalShapes);
         _shapesOriginalScales = new Vector3[_animalShapes.Length];
         for (int i = 0; i < _animalShapes.Length; i++)
         {
@@ -73,7 +75,6 @@ public class RecognizesLevel : MonoBehaviour
             yield break;
         }
 
-        ArrayUtils.randomize(ref _animalShapes);
         for (int i = 0; i < _animalShapes.Length; i++)
         {
             ObjectSequence animalShape = _animalShapes[i];
@@ -142,7 +143,7 @@ public class RecognizesLevel : MonoBehaviour
             if (type == MouseEventType.ENTER)
             {
                 target.transform.DOKill();
-                target.transform.DOScale(target.transform.lossyScale.x + 0.05f, .25f).SetEase(Ease.OutExpo);
+                target.transform.DOScale(target.transform.localScale.x + 0.05f, .25f).SetEase(Ease.OutExpo);
             }
             else if (type == MouseEventType.EXIT)
             {

@@ -144,7 +144,7 @@ public class TheCraftGame : ZooMainGameScript
         bubbleSeq.setCurrentChildIndex(randomIndex);
         toolSeq.setCurrentChildIndex(randomIndex);
 
-        Randomizer randomizer = new Randomizer(_toolsSequence, false);
+        Randomizer randomizer = new Randomizer(_toolsSequence[0].children, false);
         // Blocks the asking character, so no wrong slot shows that character's tool.
         randomizer.randomRule.addBlock(charIrandom);
         for (int i = 1; i < _toolsSequence.Length; i++)

@@ -157,6 +157,8 @@ public class VehicleTypeGame : ZooMainGameScript
                 // The animated vehicle shows the same variant as the tapped bubble.
                 int type1 = (int)target.CurrentChild.GetComponent<ObjectSequence>().CurrentChildIndex;
                 o.setCurrentChildIndex(type1);
+                // A variant that drove before is still subscribed: removing first keeps one listener.
+                o.CurrentChild.GetComponent<Vehicle>().OnAnimationComplete -= OnVehicleAnimationComplete;
                 o.CurrentChild.GetComponent<Vehicle>().OnAnimationComplete += OnVehicleAnimationComplete;
             }
             else

@@ -8,6 +8,8 @@ public class VehicleTypeTests
     public void PlaysEachPassToTheEnd()
     {
         var game = Play.Open<VehicleTypeGame>("game3");
+        // A third pass drives each type's variant of the first pass again.
+        game._rounds = 2;
         var road = game._roadIndicator;
         // Each type is asked once a pass, for _rounds + 1 passes.
         for (int q = 0; q < road.transform.childCount * (game._rounds + 1); q++)

@@ -25,6 +25,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Start(this, routine);
         public Coroutine StartCoroutine(string methodName) => StartCoroutine(Message(methodName) as IEnumerator);
+        public void StopAllCoroutines() => Coroutine.StopAll(this);
 
         public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0);
 
