@@ -29,7 +29,6 @@ public class Animal : MonoBehaviour
 
     public event UnityAction<Animal> OnCrossComplete;
 
-#pragma warning restore 0649
     public void Move(Transform point, float diff, Crosswalk[] crosswalks, bool vertical)
     {
         _tempSequence = GetComponent<ObjectSequence>();

@@ -1,4 +1,3 @@
-//CakeLevel.cs
 using EduUtils.Events;
 using System;
 using UnityEngine;

@@ -1,4 +1,3 @@
-//CraftCharacter.cs
 using System.Collections;
 using UnityEngine;
 

@@ -35,7 +35,6 @@ public class Crosswalk : MonoBehaviour
     public event UnityAction<CrosswalkState> OnCrosswalkClickEvent;
 
     #region Unity Default Methods  
-#pragma warning restore 0649 
     public void Init()
     {        
         // The light cycle starts red; it is the coroutine chain below that keeps it alternating.
@@ -84,7 +83,6 @@ public class Crosswalk : MonoBehaviour
 
     #endregion 
 
-#pragma warning restore 0649    
     public IEnumerator SetCrosswalkLights(CrosswalkState state)
     {
         // The light never changes while any car exists in the scene or an animal is on the

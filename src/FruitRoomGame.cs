@@ -1,4 +1,3 @@
-//FruitRoomGame.cs
 using System.Linq;
 using EduUtils.Events;
 using EduUtils.GameUtil;

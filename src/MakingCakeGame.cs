@@ -1,4 +1,3 @@
-//MakingCakeGame.cs
 using EduUtils.Sound;
 using UnityEngine;
 

@@ -1,4 +1,3 @@
-//TheCraftGame.cs
 using System;
 using System.Collections.Generic;
 using EduUtils.Common;
