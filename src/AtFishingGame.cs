@@ -114,19 +114,19 @@ public class AtFishingGame : ZooMainGameScript
                 _shipController.TurnShip(clickIndex);
 
                 var goodFish = _goodFish.GetComponent<Fish>();
-                var amL = goodFish._animator.runtimeAnimatorController.animationClips;
+                var animationClips = goodFish._animator.runtimeAnimatorController.animationClips;
 
                 // Left fish use clip 1 and right fish clip 0, so this depends on the clip order in
                 // the fish's animator controller.
-                string animName = _goodFish.transform.position.x < 0 ? amL[1].name : amL[0].name;
+                string animName = _goodFish.transform.position.x < 0 ? animationClips[1].name : animationClips[0].name;
                 goodFish.Jump(animName);
                 goodFish.JumpComplete += FishJumpComplete;
 
-                var fish2 = _wrongFish.GetComponent<Fish>();
+                var wrongFish = _wrongFish.GetComponent<Fish>();
                 // The wrong fish swims off toward the edge it faces. MoveBack flips its scale
                 // first.
-                float dest = (fish2.transform.localScale.x < 0) ? -12f : 12f;
-                fish2.MoveBack(dest);
+                float dest = (wrongFish.transform.localScale.x < 0) ? -12f : 12f;
+                wrongFish.MoveBack(dest);
 
                 Instantiate(_starsEffect, _shipController.transform.position, transform.rotation);
                 target.setCurrentChildIndex(0);

@@ -110,10 +110,10 @@ public class CakeLevel : AbstractCakeLevel
 
             if (_shapeIndex != -1)
             {
-                ObjectSequence celiling = _cakeSequence.CurrentChild.GetComponent<ObjectSequence>();
-                celiling.setCurrentChildIndex(_clickedShape);
+                ObjectSequence layer = _cakeSequence.CurrentChild.GetComponent<ObjectSequence>();
+                layer.setCurrentChildIndex(_clickedShape);
 
-                celiling.CurrentChild.GetComponent<SpriteRenderer>().DOFade(1, 1).From(0).OnComplete(() =>
+                layer.CurrentChild.GetComponent<SpriteRenderer>().DOFade(1, 1).From(0).OnComplete(() =>
                 {
                     // Leaves a copy of the finished piece in place, so the choice stays visible
                     // when the sequence changes on the next pick.

@@ -78,9 +78,9 @@ public class Car : MonoBehaviour
     {
         _moveVertical = vertical;
         _crosswalk = crosswalk;
-        Vector3 yPos = new Vector3(spawnPoint.position.x, spawnPoint.position.y, 0);
-        transform.position = yPos;        
-        _targetToGo = yPos;
+        Vector3 spawnPosition = new Vector3(spawnPoint.position.x, spawnPoint.position.y, 0);
+        transform.position = spawnPosition;        
+        _targetToGo = spawnPosition;
         if (!vertical)
         {
             transform.localScale = new Vector3(spawnPoint.position.x < 0 ? -1 : 1, 1, 1);
@@ -108,9 +108,9 @@ public class Car : MonoBehaviour
         {
             float delta = _speed * Time.deltaTime;
             // The end point mirrors the spawn on the axis the car travels along.
-            Vector3 _goTo = !_moveVertical ? new Vector3(-_targetToGo.x, _targetToGo.y, 0) : new Vector3(_targetToGo.x, -_targetToGo.y, 0);
-            transform.position = Vector3.MoveTowards(transform.position, _goTo, delta);
-            if (Vector3.Distance(transform.position, _goTo) < 0.1f)
+            Vector3 goTo = !_moveVertical ? new Vector3(-_targetToGo.x, _targetToGo.y, 0) : new Vector3(_targetToGo.x, -_targetToGo.y, 0);
+            transform.position = Vector3.MoveTowards(transform.position, goTo, delta);
+            if (Vector3.Distance(transform.position, goTo) < 0.1f)
             {
                 // The crosswalk drops the car from its list here, which lets a new one spawn.
                 OnComplete?.Invoke(this);

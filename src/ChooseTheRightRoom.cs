@@ -44,7 +44,7 @@ public class ChooseTheRightRoomGame : ZooMainGameScript
     private Randomizer _charRandom;
     private Randomizer _charSentenceRandom;
 
-    private RoomDefinitions _currenteDefinition;
+    private RoomDefinitions _currentDefinition;
     private int _characterIndex = 0;
 
     private SpriteRenderer[] _roomClickableRenderers;
@@ -82,7 +82,7 @@ public class ChooseTheRightRoomGame : ZooMainGameScript
         if (!_useRandomCharacters)
         {
             _characterIndex = _charRandom.getRandom();
-            _currenteDefinition = _roomDefinitions[_characterIndex];
+            _currentDefinition = _roomDefinitions[_characterIndex];
             _characterSequence.setCurrentChildIndex(_characterIndex);
         }
         // The sentence randomizer is sized from the first character's list, so every character
@@ -115,19 +115,19 @@ public class ChooseTheRightRoomGame : ZooMainGameScript
         if (_useRandomCharacters)
         {
             _characterIndex = _charRandom.getRandom();
-            _currenteDefinition = _roomDefinitions[_characterIndex];
+            _currentDefinition = _roomDefinitions[_characterIndex];
             _characterSequence.setCurrentChildIndex(_characterIndex);
         }
         int qIndex = _charSentenceRandom.getRandom();
         // The sentence index is the expected room index, so each character's sentences must line
         // up with _clickableAreas.
         _askedRoom = qIndex;
-        Debug.Log(string.Format("Ask: {0}  {1}", _currenteDefinition._sentences[qIndex]._senctence, qIndex));
+        Debug.Log(string.Format("Ask: {0}  {1}", _currentDefinition._sentences[qIndex]._senctence, qIndex));
         _canClick = true;
         // Clearing the manager drops the previous question's voice clip before the new one is
         // added.
         SoundManager.getInstance().CleanUp();
-        _currentClip = SoundManager.getInstance().addSound(_currenteDefinition._sentences[_charSentenceRandom.randomRule.getLastBlock()]._sentenceClip, "VOICE");
+        _currentClip = SoundManager.getInstance().addSound(_currentDefinition._sentences[_charSentenceRandom.randomRule.getLastBlock()]._sentenceClip, "VOICE");
         _clickedRooms = new List<GameObject>();
         PlaySound(null, MouseEventType.CLICK);
     }

@@ -63,7 +63,7 @@ public class Claw : MonoBehaviour
     /// <summary>
     /// Opens the claws
     /// </summary>
-    private void OpenCLaws()
+    private void OpenClaws()
     {
         _leftClaw.DORotate(new Vector3(0, 0, -15), 0.5f, RotateMode.Fast);
         _rightClaw.DORotate(new Vector3(0, 0, 15), 0.5f, RotateMode.Fast);
@@ -92,7 +92,7 @@ public class Claw : MonoBehaviour
         float delay = tCalc.calcTime(position.position, transform.position);
         transform.DOMoveX(position.position.x, delay).SetEase(Ease.Linear).OnComplete(() =>
         {
-            OpenCLaws();
+            OpenClaws();
         });
         // The descent starts only after the horizontal move ends, when the claws are opening.
         transform.DOMoveY(_y, _catchSpeed).SetDelay(delay).SetEase(Ease.Linear).OnComplete(() =>

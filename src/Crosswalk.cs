@@ -120,11 +120,11 @@ public class Crosswalk : MonoBehaviour
             return;
         if (_spawnedCars.Count > 0 || HasVehicles())
             return;
-        Car _car = Instantiate(_carPrefab);
+        Car car = Instantiate(_carPrefab);
         // A new Randomizer each time, so the spawn point is chosen independently from the list.
-        _car.Move(spawnPoints [new Randomizer(spawnPoints, false).getRandom(false)], crosswalk, vertical);
-        _car.OnComplete += Car_OnComplete;
-        _spawnedCars.Add(_car);
+        car.Move(spawnPoints [new Randomizer(spawnPoints, false).getRandom(false)], crosswalk, vertical);
+        car.OnComplete += Car_OnComplete;
+        _spawnedCars.Add(car);
     }
 
     public void Clear()
@@ -148,15 +148,15 @@ public class Crosswalk : MonoBehaviour
 
     private bool HasAwaitingAnimals()
     {
-        Animal[] _animalsInScane = FindObjectsOfType<Animal>();
-        if (_animalsInScane.Length < 0)
+        Animal[] animalsInScene = FindObjectsOfType<Animal>();
+        if (animalsInScene.Length < 0)
         {
             return false;
         }
         else
         {
             float minDistance = 3.5f;
-            foreach (Animal a in _animalsInScane)
+            foreach (Animal a in animalsInScene)
             {
                 float dist = Mathf.Abs(Vector3.Distance(a.transform.position, transform.localPosition));
                 if (dist < minDistance)

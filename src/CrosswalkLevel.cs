@@ -97,13 +97,13 @@ public class CrosswalkLevel : MonoBehaviour
         // crossed.
         if (_spawnedAnimals.Count > 0)
             return;
-        Animal _animal = Instantiate(_animalPrefab);        
+        Animal animal = Instantiate(_animalPrefab);        
         // Alternates the lane offset between -0.6 and 0.6, so successive animals do not follow the
         // same line.
         float offset = _lastOffset == -0.6f ? 0.6f : -0.6f;
-        _animal.Move(_startDirection, offset, _crosswalks, _vertical);
-        _animal.OnCrossComplete += AnimalCrossComplete;
-        _spawnedAnimals.Add(_animal);
+        animal.Move(_startDirection, offset, _crosswalks, _vertical);
+        animal.OnCrossComplete += AnimalCrossComplete;
+        _spawnedAnimals.Add(animal);
         _lastOffset = offset;
     }
 

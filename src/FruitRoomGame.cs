@@ -94,13 +94,13 @@ public class FruitRoomGame : ZooMainGameScript
 
         _oldPosition = position;      
 
-        Randomizer rd = new Randomizer(_crates[0].children, false);
+        Randomizer othersRandom = new Randomizer(_crates[0].children, false);
         // Blocks the current fruit, so the two wrong crates never repeat the right answer.
-        rd.randomRule.addBlock(_fruitRandom.randomRule.getLastBlock());
+        othersRandom.randomRule.addBlock(_fruitRandom.randomRule.getLastBlock());
 
 
         // Has three entries, one for each crate. More crates than three would read past the end.
-        int[] indexes = new[] { _fruitRandom.randomRule.getLastBlock(), rd.getRandom(false), rd.getRandom(false) };
+        int[] indexes = new[] { _fruitRandom.randomRule.getLastBlock(), othersRandom.getRandom(false), othersRandom.getRandom(false) };
         indexes = indexes.OrderBy(x => Random.value).ToArray();
 
         for (int i = 0; i < _crates.Length; i++)
@@ -139,11 +139,11 @@ public class FruitRoomGame : ZooMainGameScript
                 // move.
                 ObjectSequence cloneFruit = Instantiate(_currentFruit, target.transform.position, transform.rotation);
 
-                SpriteRenderer csSREnd = cloneFruit.CurrentChild.GetComponent<SpriteRenderer>();
+                SpriteRenderer cloneRenderer = cloneFruit.CurrentChild.GetComponent<SpriteRenderer>();
                 SpriteRenderer currentFruitRenderer = _currentFruit.CurrentChild.GetComponent<SpriteRenderer>();
 
-                csSREnd.sortingOrder = csSREnd.sortingOrder + 1;
-                csSREnd.color = Color.white;
+                cloneRenderer.sortingOrder = cloneRenderer.sortingOrder + 1;
+                cloneRenderer.color = Color.white;
 
                 cloneFruit.transform.DOMove(_currentFruit.transform.position, .5f).SetEase(Ease.InQuad).OnComplete(()=>currentFruitRenderer.color = Color.white);
 

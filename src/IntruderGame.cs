@@ -54,30 +54,30 @@ public class IntruderGame : ZooMainGameScript
         // Rebuilt each round so the blocked intruder kind applies only to this round's pick of the
         // common kind.
         _insectRandom = new Randomizer(_insectPrefab.children, false);
-        int tempIntruder = -1;
+        int intruderKind = -1;
         // Blocking the intruder kind keeps the common kind below from ever matching it.
         _insectRandom.randomRule.addBlock(_intruderRandom.getRandom(false));
-        int tempNoIntruder = _insectRandom.getRandom(false);
+        int commonKind = _insectRandom.getRandom(false);
         _spawnedInsects = new List<ObjectSequence>();
         // Shuffling the positions makes the intruder, always spawned first, land on a random spot.
         _screenPositions = _screenPositions.OrderBy(x => Random.value).ToArray();
         for (int i = 0; i < _screenPositions.Length; i++)
         {
-            Vector3 yPos = _screenPositions[i].position;            
-            ObjectSequence spawnedInsect = Instantiate(_insectPrefab, yPos, Quaternion.identity);
-            // The first insect takes the intruder kind because tempIntruder is still -1; it is set
+            Vector3 position = _screenPositions[i].position;            
+            ObjectSequence spawnedInsect = Instantiate(_insectPrefab, position, Quaternion.identity);
+            // The first insect takes the intruder kind because intruderKind is still -1; it is set
             // right after, so every later insect takes the common kind.
-            spawnedInsect.setCurrentChildIndex(tempIntruder == -1 ? _intruderRandom.randomRule.getLastBlock() : tempNoIntruder);                 
-            tempIntruder = _intruderRandom.randomRule.getLastBlock();
+            spawnedInsect.setCurrentChildIndex(intruderKind == -1 ? _intruderRandom.randomRule.getLastBlock() : commonKind);                 
+            intruderKind = _intruderRandom.randomRule.getLastBlock();
             // Each insect drops in from y = -10 to its slot with a random delay of up to one
             // second.
-            spawnedInsect.transform.DOMoveY(yPos.y, 1f).From(-10f, true, false).SetEase(Ease.OutExpo).SetDelay(Random.value);
+            spawnedInsect.transform.DOMoveY(position.y, 1f).From(-10f, true, false).SetEase(Ease.OutExpo).SetDelay(Random.value);
             _spawnedInsects.Add(spawnedInsect);
             // The listener sits on the active child, so the click target's parent is the
             // ObjectSequence checked below.
             spawnedInsect.CurrentChild.gameObject.AddComponent<MouseEventSystem>().MouseEvent += OnInsectClick;
         }
-        Debug.Log("Intruder:" + _insectPrefab.children[tempIntruder].name);
+        Debug.Log("Intruder:" + _insectPrefab.children[intruderKind].name);
     }
 
     bool _canClick = true;

@@ -93,10 +93,10 @@ public class Kid : MonoBehaviour
 
         // Counted before the animation ends, so IsClean already holds when the coroutine starts.
         _cleaned++;
-        StartCoroutine(ProccesCleanRoutine(cleanerObject, cleanerType));
+        StartCoroutine(ProcessCleanRoutine(cleanerObject, cleanerType));
     }
 
-    private IEnumerator ProccesCleanRoutine(GameObject cleanTarget, CleanerType type)
+    private IEnumerator ProcessCleanRoutine(GameObject cleanTarget, CleanerType type)
     {
         cleanTarget.SetActive(true);
         // Reads the cleaner's current animator state. Hair waits only half of it.

@@ -57,7 +57,7 @@ public class KidsCleanUpGame : ZooMainGameScript
         _fsScreen = FadeScreen.CreateFadeScreen(FadeState.INVISIBLE, "Layer9");
         _fsScreen.FadeEvent += FadeDone;
         MouseEventProccessor.Instance.captureMouseMouveEvents = true;
-        PutQ();
+        PutQuestion();
     }
 
     private void FadeDone(FadeScreen target, FadeState state)
@@ -70,7 +70,7 @@ public class KidsCleanUpGame : ZooMainGameScript
             {
                 go.SetActive(false);
             }
-            PutQ();
+            PutQuestion();
         }
         else if (state == FadeState.INVISIBLE)
         {
@@ -86,7 +86,7 @@ public class KidsCleanUpGame : ZooMainGameScript
         }
     }
 
-    private void PutQ()
+    private void PutQuestion()
     {
         if (_spawnedKid != null) Destroy(_spawnedKid.gameObject);
 

@@ -45,7 +45,7 @@ public class TheCraftGame : ZooMainGameScript
     private Randomizer _characterRandom;
     private Randomizer _toolsRandom;
 
-    private List<ObjectSequence> _clickdTools;
+    private List<ObjectSequence> _clickedTools;
 
     private FadeScreen _fsScreen;
     private SoundManager _sManager;
@@ -123,15 +123,15 @@ public class TheCraftGame : ZooMainGameScript
 
     private void DoAsk()
     {
-        int charIrandom = _characterRandom.getRandom(false);
-        _characterSequence.setCurrentChildIndex(charIrandom);
-        _bubbleSequence.setCurrentChildIndex(charIrandom);
+        int characterIndex = _characterRandom.getRandom(false);
+        _characterSequence.setCurrentChildIndex(characterIndex);
+        _bubbleSequence.setCurrentChildIndex(characterIndex);
 
         // Shuffles the slots first, so the correct tool ends up in a random place on screen.
         ArrayUtils.randomize(ref _toolsSequence);
 
         ObjectSequence rightTool = _toolsSequence[0];
-        rightTool.setCurrentChildIndex(charIrandom);
+        rightTool.setCurrentChildIndex(characterIndex);
 
         ObjectSequence bubbleSeq = _bubbleSequence.CurrentChild.GetComponent<ObjectSequence>();
         ObjectSequence toolSeq = rightTool.CurrentChild.GetComponent<ObjectSequence>();
@@ -145,7 +145,7 @@ public class TheCraftGame : ZooMainGameScript
 
         Randomizer randomizer = new Randomizer(_toolsSequence[0].children, false);
         // Blocks the asking character, so no wrong slot shows that character's tool.
-        randomizer.randomRule.addBlock(charIrandom);
+        randomizer.randomRule.addBlock(characterIndex);
         for (int i = 1; i < _toolsSequence.Length; i++)
         {
             ObjectSequence os = _toolsSequence[i];
@@ -169,8 +169,8 @@ public class TheCraftGame : ZooMainGameScript
         // Frees the previous prompt's clip before the next one is added.
         _sManager.CleanUp();
 
-        _playingSoundClip = _sManager.addSound(_soundDefinitions[charIrandom]._definitionClips[randomIndex], "SFX");
-        _clickdTools = new List<ObjectSequence>();
+        _playingSoundClip = _sManager.addSound(_soundDefinitions[characterIndex]._definitionClips[randomIndex], "SFX");
+        _clickedTools = new List<ObjectSequence>();
 
         character = _characterSequence.CurrentChild.GetComponent<CraftCharacter>();
         _canClick = true;
@@ -206,10 +206,10 @@ public class TheCraftGame : ZooMainGameScript
             else
             {
                 // A wrong tool that was already greyed out gives no sound a second time.
-                if (_clickdTools.Contains(target))
+                if (_clickedTools.Contains(target))
                     return;
 
-                _clickdTools.Add(target);
+                _clickedTools.Add(target);
 
                 SpriteRenderer[] renderers = target.GetComponentsInChildren<SpriteRenderer>();
                 foreach (SpriteRenderer sr in renderers)
@@ -223,7 +223,7 @@ public class TheCraftGame : ZooMainGameScript
         }
 
         // Hover tint is skipped for greyed-out tools and while input is locked.
-        if (_canClick && !_clickdTools.Contains(target))
+        if (_canClick && !_clickedTools.Contains(target))
         {
             if (type == MouseEventType.ENTER || type == MouseEventType.OVER)
             {
