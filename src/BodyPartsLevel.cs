@@ -15,9 +15,9 @@ public class BodyPartsLevel : MonoBehaviour
     public GameObject[] _disabledParts;
     private Randomizer _partRandom;
     private bool _canClick = true;
-    public event UnityEngine.Events.UnityAction<Transform> OnLevelComplete;
-    public event UnityEngine.Events.UnityAction<int> OnAsk;
-    public event UnityEngine.Events.UnityAction<bool> OnSelect;
+    public event UnityAction<Transform> OnLevelComplete;
+    public event UnityAction<int> OnAsk;
+    public event UnityAction<bool> OnSelect;
     private GameObject[] _partBorders;
     private GameObject _oldPartClicked;
     public void StartLevel()

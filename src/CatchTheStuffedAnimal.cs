@@ -264,7 +264,6 @@ public class CatchTheStuffedAnimal : ZooMainGameScript
         // sprite.
         sr.sortingOrder = -1;
 
-        _borderHolder.GetComponent<SpriteRenderer>().color = Color.black;
         _borderHolder.transform.localScale = new Vector3(1.05f, 1.05f, 1);
         // The copy also carries the collider, so it is disabled to keep the border from receiving
         // clicks.

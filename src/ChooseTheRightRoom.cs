@@ -138,8 +138,8 @@ public class ChooseTheRightRoomGame : ZooMainGameScript
         var charAnim = _characterSequence.CurrentChild.GetComponent<Animator>();
         var clips = charAnim.runtimeAnimatorController.animationClips;
         // The animator controller must list the idle clip first and the talk clip second.
-        var talkAnimationName = clips[1].name.ToString();
-        var idleAnimationName = clips[0].name.ToString();
+        var talkAnimationName = clips[1].name;
+        var idleAnimationName = clips[0].name;
 
         charAnim.Play(talkAnimationName);
         // With forceStopTalking the wait is zero, returning the character to idle at once after a

@@ -55,7 +55,7 @@ public class ClickableShape : ObjectSequence
             Select();
 
             if (OnClick != null)
-                OnClick((int)target.CurrentChildIndex, _targetType, this);
+                OnClick(target.CurrentChildIndex, _targetType, this);
         }
 
         // Hover shows the border only on unselected cards, so leaving a selected card keeps its
@@ -68,7 +68,7 @@ public class ClickableShape : ObjectSequence
 
     private GameObject CreateBorder()
     {
-        GameObject copy = (GameObject)Instantiate(_targetType == ShapeType.IMAGE ? TempSequence.CurrentChild : CurrentChild);
+        GameObject copy = Instantiate(_targetType == ShapeType.IMAGE ? TempSequence.CurrentChild : CurrentChild);
         copy.SetActive(false);
         copy.transform.parent = CurrentChild.transform;
         copy.transform.localPosition = Vector2.zero;

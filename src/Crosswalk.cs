@@ -158,7 +158,7 @@ public class Crosswalk : MonoBehaviour
             float minDistance = 3.5f;
             foreach (Animal a in animalsInScene)
             {
-                float dist = Mathf.Abs(Vector3.Distance(a.transform.position, transform.localPosition));
+                float dist = Vector3.Distance(a.transform.position, transform.localPosition);
                 if (dist < minDistance)
                 {
                     return true;

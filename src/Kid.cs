@@ -76,7 +76,7 @@ public class Kid : MonoBehaviour
         switch (cleanerType)
         {
             case CleanerType.HAIR:
-                cleanerObject = _hairCleaner.gameObject;
+                cleanerObject = _hairCleaner;
                 break;
             case CleanerType.HAND_WASH:
                 cleanerObject = _handCleaner;

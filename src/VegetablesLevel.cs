@@ -135,7 +135,7 @@ public class VegetablesLevel : MonoBehaviour
                 Debug.Log("GOOD!");
 
                 if (GroupSelected != null)
-                    GroupSelected(true, (int)_firstSelected.CurrentChildIndex);
+                    GroupSelected(true, _firstSelected.CurrentChildIndex);
 
                 // The image card shows child 0 of its inner sequence and the other card is hidden.
                 if (_firstSelected._targetType == ShapeType.IMAGE)

@@ -155,7 +155,7 @@ public class VehicleTypeGame : ZooMainGameScript
 
                 var o = _animatedVehicle.CurrentChild.GetComponent<ObjectSequence>();
                 // The animated vehicle shows the same variant as the tapped bubble.
-                int type1 = (int)target.CurrentChild.GetComponent<ObjectSequence>().CurrentChildIndex;
+                int type1 = target.CurrentChild.GetComponent<ObjectSequence>().CurrentChildIndex;
                 o.setCurrentChildIndex(type1);
                 // A variant that drove before is still subscribed: removing first keeps one listener.
                 o.CurrentChild.GetComponent<Vehicle>().OnAnimationComplete -= OnVehicleAnimationComplete;
