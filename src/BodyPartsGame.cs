@@ -30,8 +30,7 @@ public class BodyPartsGame : ZooMainGameScript
         _sManager = SoundManager.getInstance();
         _goodFXSoundClip = _sManager.addSound(_goodFXClip, "SFX");
         _badFXSoundClip = _sManager.addSound(_badFXClip, "SFX");
-        var listener2 = _relistenButton.AddComponent<MouseEventSystem>();
-        listener2.MouseEvent += PlaySound;
+        _relistenButton.AddComponent<MouseEventSystem>().MouseEvent += PlaySound;
 
         ShowLevel();
     }

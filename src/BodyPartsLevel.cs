@@ -24,8 +24,7 @@ public class BodyPartsLevel : MonoBehaviour
     {
         foreach (var go in _clickableParts)
         {
-            MouseEventSystem listener = go.AddComponent<MouseEventSystem>();
-            listener.MouseEvent += OnPartClick;
+            go.AddComponent<MouseEventSystem>().MouseEvent += OnPartClick;
         }
         // Each clickable part's first child is its hover border, so every part must have at least
         // one child.

@@ -37,8 +37,7 @@ public class CakeLevel : AbstractCakeLevel
     {
         foreach (GameObject go in _shapes)
         {
-            MouseEventSystem des = go.AddComponent<MouseEventSystem>();
-            des.MouseEvent += OnShapeClick;
+            go.AddComponent<MouseEventSystem>().MouseEvent += OnShapeClick;
         }
 
         MouseEventProccessor.Instance.captureMouseMouveEvents = true;
@@ -54,8 +53,7 @@ public class CakeLevel : AbstractCakeLevel
         if (_checkButton != null)
         {
             _checkButton.SetActive(true);
-            MouseEventSystem des = _checkButton.AddComponent<MouseEventSystem>();
-            des.MouseEvent += OnCheckClick;
+            _checkButton.AddComponent<MouseEventSystem>().MouseEvent += OnCheckClick;
         }
 
         ShowElements();

@@ -67,8 +67,7 @@ public class ChooseTheRightRoomGame : ZooMainGameScript
         _charRandom = new Randomizer(_characterSequence.children, false);
         foreach (var obj in _clickableAreas)
         {
-            MouseEventSystem listener = obj.AddComponent<MouseEventSystem>();
-            listener.MouseEvent += OnAreaClick;
+            obj.AddComponent<MouseEventSystem>().MouseEvent += OnAreaClick;
         }
 
         _roomClickableRenderers = new SpriteRenderer[_clickableAreas.Length];
@@ -88,8 +87,7 @@ public class ChooseTheRightRoomGame : ZooMainGameScript
         // The sentence randomizer is sized from the first character's list, so every character
         // needs as many sentences, in the same room order.
         _charSentenceRandom = new Randomizer(_roomDefinitions[0]._sentences, false);
-        var listener2 = _relistenButton.AddComponent<MouseEventSystem>();
-        listener2.MouseEvent += PlaySound;
+        _relistenButton.AddComponent<MouseEventSystem>().MouseEvent += PlaySound;
 
         MouseEventProccessor.Instance.captureMouseMouveEvents = true;
         DoAsk();

@@ -40,8 +40,7 @@ public class ClickableShape : ObjectSequence
         Found = false;
         _border = CreateBorder();
 
-        var mouseEvents = gameObject.AddComponent<SequenceMouseEvent>();
-        mouseEvents.MouseEvent += OnCardClick;
+        gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += OnCardClick;
         MouseEventProccessor.Instance.captureMouseMouveEvents = true;
 
         Deselect();

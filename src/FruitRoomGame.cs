@@ -56,13 +56,11 @@ public class FruitRoomGame : ZooMainGameScript
 
         foreach (ObjectSequence os in _crates)
         {
-            SequenceMouseEvent ses = os.gameObject.AddComponent<SequenceMouseEvent>();
-            ses.MouseEvent += OnCrateClick;
+            os.gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += OnCrateClick;
         }
 
         //Relisten Button
-        MouseEventSystem des = _relistenButton.AddComponent<MouseEventSystem>();
-        des.MouseEvent += PlaySound;
+        _relistenButton.AddComponent<MouseEventSystem>().MouseEvent += PlaySound;
 
         MouseEventProccessor.Instance.captureMouseMouveEvents = true;
 

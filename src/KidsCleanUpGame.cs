@@ -51,8 +51,7 @@ public class KidsCleanUpGame : ZooMainGameScript
         _badFXSoundClip = _sManager.addSound(_badFXClip, "SFX");
         foreach (var go in _cleanUpShapes)
         {
-            MouseEventSystem listener = go.AddComponent<MouseEventSystem>();
-            listener.MouseEvent += OnShapeClick;
+            go.AddComponent<MouseEventSystem>().MouseEvent += OnShapeClick;
         }
         _fsScreen = FadeScreen.CreateFadeScreen(FadeState.INVISIBLE, "Layer9");
         _fsScreen.FadeEvent += FadeDone;

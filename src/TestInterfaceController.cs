@@ -7,7 +7,6 @@ public class TestInterfaceController : MonoBehaviour {
 	public Button[] _gameButtons;
 
 	private void Start(){
-		var x = 1;
 		for (int i = 0; i < _gameButtons.Length; i++)
 		{
 			// A per-iteration copy, so each listener keeps its own index.
@@ -15,14 +14,13 @@ public class TestInterfaceController : MonoBehaviour {
 			var button = _gameButtons[i];
 			// The name is both the label and, lowercased, the scene to load: the first button
 			// becomes "game1".
-			button.name = "game" + x;
+			button.name = "game" + (i + 1);
 			button.GetComponentInChildren<TMP_Text>().text = button.name;
 			button.onClick.AddListener((() => {
 				var name = button.name.ToLower();
 				TestInterfaceHelper._currentPlayedGame = j;
 				Navigator.getInstance().LoadLevel(name);
 			}));
-			x++;
 
 		}
 		Debug.Log(TestInterfaceHelper._currentPlayedGame);

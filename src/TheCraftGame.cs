@@ -74,16 +74,14 @@ public class TheCraftGame : ZooMainGameScript
 
         foreach (ObjectSequence os in _toolsSequence)
         {
-            SequenceMouseEvent des = os.gameObject.AddComponent<SequenceMouseEvent>();
-            des.MouseEvent += OnToolClick;
+            os.gameObject.AddComponent<SequenceMouseEvent>().MouseEvent += OnToolClick;
         }
 
         // Tool children are indexed the same way as characters, so a tool index names its owner.
         _toolsRandom = new Randomizer(_toolsSequence[0].children, false);
 
         //Relisten Button
-        MouseEventSystem des2 = _relistenButton.AddComponent<MouseEventSystem>();
-        des2.MouseEvent += PlaySound;
+        _relistenButton.AddComponent<MouseEventSystem>().MouseEvent += PlaySound;
 
         _fsScreen = FadeScreen.CreateFadeScreen(FadeState.INVISIBLE, "Layer9");
         _fsScreen.FadeEvent += FadeDone;

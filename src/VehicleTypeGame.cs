@@ -105,11 +105,11 @@ public class VehicleTypeGame : ZooMainGameScript
             var bubble = _answerBubbles[i];
             bubble.setCurrentChildIndex(typeIndices[i]);
 
-            var g = bubble.CurrentChild.GetComponent<ObjectSequence>();
+            var variants = bubble.CurrentChild.GetComponent<ObjectSequence>();
             if (typeIndices[i] == typeIndices[0])
-                g.setCurrentChildIndex(_vehicleRandom[_currentType].getRandom());
+                variants.setCurrentChildIndex(_vehicleRandom[_currentType].getRandom());
             else
-                g.setRandomCurrentChildIndex();
+                variants.setRandomCurrentChildIndex();
 
             foreach (var spriteRend in _answerBubbles[i].GetComponentsInChildren<SpriteRenderer>())
             {
@@ -153,13 +153,12 @@ public class VehicleTypeGame : ZooMainGameScript
                 _animatedVehicle.gameObject.SetActive(true);
                 _animatedVehicle.setCurrentChildIndex(_currentType);
 
-                var o = _animatedVehicle.CurrentChild.GetComponent<ObjectSequence>();
+                var variants = _animatedVehicle.CurrentChild.GetComponent<ObjectSequence>();
                 // The animated vehicle shows the same variant as the tapped bubble.
-                int type1 = target.CurrentChild.GetComponent<ObjectSequence>().CurrentChildIndex;
-                o.setCurrentChildIndex(type1);
+                variants.setCurrentChildIndex(target.CurrentChild.GetComponent<ObjectSequence>().CurrentChildIndex);
                 // A variant that drove before is still subscribed: removing first keeps one listener.
-                o.CurrentChild.GetComponent<Vehicle>().OnAnimationComplete -= OnVehicleAnimationComplete;
-                o.CurrentChild.GetComponent<Vehicle>().OnAnimationComplete += OnVehicleAnimationComplete;
+                variants.CurrentChild.GetComponent<Vehicle>().OnAnimationComplete -= OnVehicleAnimationComplete;
+                variants.CurrentChild.GetComponent<Vehicle>().OnAnimationComplete += OnVehicleAnimationComplete;
             }
             else
             {

@@ -27,12 +27,11 @@ public class ZooMainGameScript : MonoBehaviour
         // Stops game sounds before the movie plays.
         SoundManager.getInstance().StopAll();
 
-        var k = "gameOver";
-        var v = new Dictionary<string, object>();
-        v.Add("game", SceneManager.GetActiveScene().name);
-        v.Add("state", state);
+        var eventData = new Dictionary<string, object>();
+        eventData.Add("game", SceneManager.GetActiveScene().name);
+        eventData.Add("state", state);
 
-        Analytics.CustomEvent(k, v);
+        Analytics.CustomEvent("gameOver", eventData);
 
         int chap = (InterfacePlayList.ActionList.currentChapterIndex + 1);
         int game = 1;
@@ -47,11 +46,11 @@ public class ZooMainGameScript : MonoBehaviour
             "Interface_Capitol", "",
             true, true, false, true, false, MovieConfig.MovieType.NORMAL, false);
 
-        NavigationEventParams event1 = new NavigationEventParams(
+        NavigationEventParams navigationEvent = new NavigationEventParams(
             NavigationEventParams.EventType.START
             , NavigationEventParams.NavigationTargetType.MOVIE
             , "");
-        NavigationEventSystem.getInstance().dispatchNavivigationStartEvent(event1);
+        NavigationEventSystem.getInstance().dispatchNavivigationStartEvent(navigationEvent);
 
         // Continues the chapter's action list after the movie has been set up.
         InterfacePlayList.ActionList.currentChapter.ProccessAction(true);
