@@ -42,15 +42,10 @@ public static class MakingCakeScene
         level._cakeSequence = Make.Obj<ObjectSequence>(name, level.transform, 4, index * 0.8f - 1.5f);
         foreach (var shape in Shapes)
         {
-            var piece = Make.Obj(shape + " " + name, level._cakeSequence.transform);
             if (!nested)
-                piece.AddComponent<SpriteRenderer>();
+                Make.Obj<SpriteRenderer>(shape + " " + name, level._cakeSequence.transform);
             else
-            {
-                piece.AddComponent<ObjectSequence>();
-                foreach (var option in options)
-                    Make.Obj<SpriteRenderer>(option + " " + name, piece.transform);
-            }
+                Make.Looks(shape + " " + name, level._cakeSequence.transform, 0, 0, System.Array.ConvertAll(options, option => option + " " + name));
         }
         level._cakeSequence.gameObject.SetActive(false);
         level.gameObject.SetActive(false);

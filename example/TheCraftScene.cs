@@ -33,22 +33,14 @@ public static class TheCraftScene
             var who = Make.Obj<SpriteRenderer>(Characters[c], game._characterSequence.transform).gameObject;
             Make.Anim(who, Make.Clip("idle", 1), Make.Clip("talk", 1));
             who.AddComponent<CraftCharacter>();
-            Variants(Characters[c] + " asks", game._bubbleSequence.transform, Tools[c], "?");
+            Make.Looks(Characters[c] + " asks", game._bubbleSequence.transform, 0, 0, System.Array.ConvertAll(Tools[c], t => t + "?"));
             foreach (var slot in game._toolsSequence)
-                Variants(Characters[c] + " tools", slot.transform, Tools[c], "");
+                Make.Looks(Characters[c] + " tools", slot.transform, 0, 0, Tools[c]);
             game._soundDefinitions.Add(new SoundDefinition
             {
                 _characterName = Characters[c],
                 _definitionClips = System.Array.ConvertAll(Tools[c], t => Make.Audio(Characters[c] + ": the " + t + ", please", 2))
             });
         }
-    }
-
-    /// <summary>A sequence of one blank sprite per variant.</summary>
-    static void Variants(string name, Transform parent, string[] variants, string suffix)
-    {
-        var seq = Make.Obj<ObjectSequence>(name, parent);
-        foreach (var v in variants)
-            Make.Obj<SpriteRenderer>(v + suffix, seq.transform);
     }
 }

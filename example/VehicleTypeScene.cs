@@ -30,11 +30,10 @@ public static class VehicleTypeScene
             foreach (var type in Types)
                 Make.Seq(type, bubble.transform, 0, 0, type + "1", type + "2");
         }
-        game._roadIndicator = Make.Obj<ObjectSequence>("road", null, 0, -4.5f);
+        game._roadIndicator = Make.Looks("road", null, 0, -4.5f, Types);
         var vehicle = game._animatedVehicle = Make.Obj<ObjectSequence>("vehicle", null, 0, -2);
         foreach (var type in Types)
         {
-            Make.Obj<SpriteRenderer>(type, game._roadIndicator.transform);
             var variants = Make.Obj<ObjectSequence>(type, vehicle.transform);
             for (int v = 1; v <= 2; v++)
             {
